@@ -1,0 +1,42 @@
+/*
+ * Caches this object's transform in Awake and finds GameScript on UIGameObject in Start.
+ * GetDistance measures the straight-line distance to a given point.
+ */
+using System;
+using UnityEngine;
+
+[Serializable]
+public class MultiPlayerCarScript : MonoBehaviour
+{
+	public GameScript gameScript;
+
+	public Transform _transform;
+
+	public virtual void Awake()
+	{
+		_transform = ((Component)this).transform;
+	}
+
+	public virtual void Start()
+	{
+		gameScript = (GameScript)GameObject.Find("UIGameObject").GetComponent("GameScript");
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+	}
+
+	public virtual float GetDistance(Transform cPoint)
+	{
+		// Returns 0 while _transform is null, for example before Awake has run.
+		if ((UnityEngine.Object)_transform == (UnityEngine.Object)null)
+		{
+			return 0f;
+		}
+		return Vector3.Distance(((Component)cPoint).transform.position, _transform.position);
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,81 @@
+/*
+ * Shows a turn arrow on the race HUD while an object named Plate is inside this trigger. The
+ * trigger callbacks set a flag. Update then shows the shared SpriteLeftRight sprite with the left
+ * or right arrow, chosen by whether this object is named LeftTurn or RightTurn, and hides it in
+ * every other case.
+ */
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ShowDirection : MonoBehaviour
+{
+	private bool isDirectionDisplayed;
+
+	public Texture2D Right;
+
+	public Texture2D Left;
+
+	public string LeftDirectionString;
+
+	public string RightDirectionString;
+
+	private GameObject panelRace;
+
+	private UISprite spriteLeftRight;
+
+	public ShowDirection()
+	{
+		LeftDirectionString = "direction_left";
+		RightDirectionString = "direction_right";
+	}
+
+	public virtual void Start()
+	{
+		panelRace = ((Component)((Component)GameObject.Find("Root2DRace").transform.FindChild("Camera")).FindChild("PanelRace")).gameObject;
+		// Start hides the arrow at first. Every child in this HUD path must exist, or the chained
+		// lookups throw.
+		spriteLeftRight = (UISprite)((Component)((Component)panelRace.transform.FindChild("AnchorCentre")).FindChild("SpriteLeftRight")).GetComponent(typeof(UISprite));
+		((UIWidget)spriteLeftRight).alpha = 0f;
+	}
+
+	public virtual void OnTriggerExit(Collider other)
+	{
+		// Only a collider named Plate clears the flag; other colliders leaving the trigger leave
+		// it as it is.
+		if (((UnityEngine.Object)other).name == "Plate")
+		{
+			isDirectionDisplayed = false;
+		}
+	}
+
+	public virtual void OnTriggerEnter(Collider other)
+	{
+		if (((UnityEngine.Object)other).name == "Plate")
+		{
+			isDirectionDisplayed = true;
+		}
+	}
+
+	public virtual void Update()
+	{
+		if (isDirectionDisplayed && ((UnityEngine.Object)((Component)this).gameObject).name == "LeftTurn")
+		{
+			((UIWidget)spriteLeftRight).alpha = 1f;
+			spriteLeftRight.spriteName = LeftDirectionString;
+		}
+		else if (isDirectionDisplayed && ((UnityEngine.Object)((Component)this).gameObject).name == "RightTurn")
+		{
+			((UIWidget)spriteLeftRight).alpha = 1f;
+			spriteLeftRight.spriteName = RightDirectionString;
+		}
+		else
+		{
+			((UIWidget)spriteLeftRight).alpha = 0f;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,13 @@
+/*
+ * Serializable component whose only method, Main, does nothing when called.
+ */
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TrackOptionScript1 : MonoBehaviour
+{
+	public virtual void Main()
+	{
+	}
+}

@@ -22,13 +22,13 @@ public class ScriptLoading : MonoBehaviour {
 			textureLogo.mainTexture = Resources.Load("TallevioLogo/Logo") as Texture;
 		}
 
-		ChartboostBinding.cacheInterstitial("InApps");
-		ChartboostBinding.cacheInterstitial("Garage");
-		ChartboostBinding.cacheInterstitial("TrackSelection");
-		ChartboostBinding.cacheInterstitial("Help");
-		ChartboostBinding.cacheInterstitial("Settings");
-		ChartboostBinding.cacheInterstitial("Sound");
-		ChartboostBinding.cacheInterstitial("LocationSelection");
+		Chartboost.CBBinding.cacheInterstitial("InApps");
+		Chartboost.CBBinding.cacheInterstitial("Garage");
+		Chartboost.CBBinding.cacheInterstitial("TrackSelection");
+		Chartboost.CBBinding.cacheInterstitial("Help");
+		Chartboost.CBBinding.cacheInterstitial("Settings");
+		Chartboost.CBBinding.cacheInterstitial("Sound");
+		Chartboost.CBBinding.cacheInterstitial("LocationSelection");
 
 
 		// Flickering

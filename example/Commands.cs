@@ -1,0 +1,143 @@
+// The host's input: turns typed commands into what the device, the player, the physics and the
+// services would do (clicks, drags, triggers, moves, waits), and shows what a player would see.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static class Commands
+{
+    static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+    /// <summary>Runs one command line; a wrong one prints a one-line error.</summary>
+    public static void Run(string line)
+    {
+        var a = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (a.Length == 0 || a[0].StartsWith("#")) return;
+        try
+        {
+            switch (a[0])
+            {
+                case "wait": Host.Run(F(a[1])); break;
+                case "click": Click(Find(a[1])); break;
+                case "press": Press(Find(a[1]), true); break;
+                case "release": Press(Find(a[1]), false); break;
+                case "drag": Drag(Find(a[1]), a[2]); break;
+                case "slide": Slide(Find(a[1]), F(a[2])); break;
+                case "trigger": case "stay": case "exit": Trigger(a[0], Find(a[1]), Find(a[2])); break;
+                case "move": Move(Find(a[1]), a.Skip(2).Select(F).ToArray()); break;
+                case "gui": Host.GuiClick = new Vector2(F(a[1]), F(a[2])); Host.Step(); break;
+                case "tilt": Input.acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3])); break;
+                case "axis": Input.axes["Horizontal"] = F(a[1]); break;
+                case "send": Send(Find(a[1]), a[2], a.Length > 3 ? string.Join(" ", a.Skip(3)) : null); break;
+                case "add": Find(a[1]).AddComponent(ComponentType(a[2])); break;
+                case "set": Set(Find(a[1]), a[2], a[3], string.Join(" ", a.Skip(4))); break;
+                case "show": Show(); break;
+                case "prefs": foreach (var p in PlayerPrefs.All.OrderBy(p => p.Key)) Console.WriteLine($"  {p.Key} = {p.Value}"); break;
+                default: Console.WriteLine($"unknown command: {a[0]}"); break;
+            }
+        }
+        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+        {
+            Console.WriteLine($"error: {e.Message}");
+        }
+        Host.Step();
+    }
+
+    /// <summary>The active object of that name (or path), searched through every level of the scene.</summary>
+    public static GameObject Find(string name) =>
+        GameObject.Find(name) ?? All().FirstOrDefault(g => g.activeInHierarchy && g.name == name)
+        ?? throw new ArgumentException($"no active object named {name}");
+
+    public static IEnumerable<GameObject> All() =>
+        Host.Roots().SelectMany(r => Tree(r.transform)).Select(t => t.gameObject);
+
+    static IEnumerable<Transform> Tree(Transform t) =>
+        new[] { t }.Concat(t.Cast<Transform>().SelectMany(Tree));
+
+    static Type ComponentType(string name) =>
+        typeof(MonoBehaviour).Assembly.GetType(name) ?? throw new ArgumentException($"no component named {name}");
+
+    public static void Click(GameObject go)
+    {
+        UICamera.lastHit = new RaycastHit { collider = go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>() };
+        go.SendMessage("OnClick");
+    }
+
+    public static void Press(GameObject go, bool down)
+    {
+        UICamera.lastHit = new RaycastHit { collider = go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>() };
+        go.SendMessage("OnPress", down);
+    }
+
+    /// <summary>Drags the grid so that the named child is centred, then ends the drag.</summary>
+    public static void Drag(GameObject grid, string child)
+    {
+        var centre = grid.GetComponent<UICenterOnChild>() ?? throw new ArgumentException($"{grid.name} is no grid");
+        centre.centeredObject = grid.transform.Find(child)?.gameObject ?? throw new ArgumentException($"no child {child}");
+        foreach (var panel in All().Select(g => g.GetComponent<UIDraggablePanel>()).Where(p => p != null))
+            panel.onDragFinished?.Invoke();
+    }
+
+    /// <summary>Moves the slider, which sends its change to the objects its UIButtonMessage names.</summary>
+    public static void Slide(GameObject go, float value)
+    {
+        (go.GetComponent<UISlider>() ?? throw new ArgumentException($"{go.name} is no slider")).value = value;
+        go.SendMessage("OnClick");
+    }
+
+    /// <summary>The physics reports that other entered, stays in or left the trigger: both sides hear it.</summary>
+    public static void Trigger(string kind, GameObject go, GameObject other)
+    {
+        var message = kind == "trigger" ? "OnTriggerEnter" : kind == "stay" ? "OnTriggerStay" : "OnTriggerExit";
+        go.SendMessage(message, other.GetComponent<Collider>() ?? other.AddComponent<BoxCollider>());
+        other.SendMessage(message, go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>());
+    }
+
+    public static void Move(GameObject go, float[] v)
+    {
+        go.transform.position = new Vector3(v[0], v[1], v[2]);
+        if (v.Length > 3) go.transform.eulerAngles = new Vector3(0, v[3], 0);
+    }
+
+    /// <summary>A server's or plug-in's call: the named method with a text argument, or none.</summary>
+    public static void Send(GameObject go, string method, string arg)
+    {
+        if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg);
+    }
+
+    /// <summary>What the editor does: sets an inspector field to a number, text, flag or object name.</summary>
+    public static void Set(GameObject go, string component, string field, string value)
+    {
+        var c = go.GetComponent(component) ?? throw new ArgumentException($"no {component} on {go.name}");
+        var f = c.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+            ?? throw new ArgumentException($"no field {field} on {component}");
+        object v = f.FieldType == typeof(string) ? value
+            : f.FieldType == typeof(GameObject) ? Find(value)
+            : typeof(Component).IsAssignableFrom(f.FieldType) ? Find(value).GetComponent(f.FieldType)
+            : Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture);
+        f.SetValue(c, v);
+    }
+
+    /// <summary>Prints the scene as a player would see it: open panels, texts, sprites, textures, clickables.</summary>
+    public static void Show()
+    {
+        Console.WriteLine($"[{Host.Scene} t={Time.time:F2}s] coins ${PlayerPrefs.GetFloat("VartualAmount"):n0}, banner: " +
+            (MoPubAndroid.Banner == null ? "none" : MoPubAndroid.BannerHidden ? "hidden" : "shown"));
+        foreach (var go in All().Where(g => g.activeInHierarchy))
+        {
+            var parts = new List<string>();
+            if (go.GetComponent<UIPanel>() is UIPanel p && p.alpha < 1) parts.Add($"alpha {p.alpha:F2}");
+            if (go.GetComponent<UILabel>() is UILabel l) parts.Add($"\"{l.text}\"");
+            if (go.GetComponent<UISprite>() is UISprite s) parts.Add($"sprite {s.spriteName}");
+            if (go.GetComponent<UITexture>() is UITexture t && t.mainTexture != null) parts.Add($"texture {t.mainTexture.name}");
+            if (go.GetComponent<UIWidget>() is UIWidget w && w.alpha < 1) parts.Add($"alpha {w.alpha:F2}");
+            if (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<LanguageSelection>() != null) parts.Add("[click]");
+            if (go.GetComponent<UIPanel>() != null && parts.Count == 0) parts.Add("panel");
+            if (parts.Count > 0) Console.WriteLine($"  {go.name}: {string.Join(", ", parts)}");
+        }
+        foreach (var drawn in Host.GuiDrawn) Console.WriteLine($"  gui {drawn}");
+    }
+}

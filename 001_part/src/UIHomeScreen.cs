@@ -181,6 +181,7 @@ public class UIHomeScreen : MonoBehaviour
 	void Start ()
 	{
 		loc = Localization.instance;
+		SetPreference ("MultiPlayer", 0);
 		screenSize = Screen.width / Screen.dpi;
 		if (GetPreference ("IsAdsRemoved") == 1) {
 			showAds = false;

@@ -19,8 +19,12 @@ public class UIButton : MonoBehaviour { }
 public class UIImageButton : MonoBehaviour { }
 public class UISlider : MonoBehaviour { public float value; }
 
-/// <summary>The grid child that the last drag centred (the host's drag sets it).</summary>
-public class UICenterOnChild : MonoBehaviour { public GameObject centeredObject; }
+/// <summary>The grid child that the last drag centred (the host's drag sets it); the first child until then.</summary>
+public class UICenterOnChild : MonoBehaviour
+{
+    public GameObject centeredObject;
+    void OnEnable() { if (centeredObject == null && transform.childCount > 0) centeredObject = transform.GetChild(0).gameObject; }
+}
 
 public class UIDraggablePanel : MonoBehaviour
 {

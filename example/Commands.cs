@@ -72,9 +72,14 @@ public static class Commands
         go.SendMessage("OnPress", down);
     }
 
-    /// <summary>Drags the grid so that the named child is centred, then ends the drag.</summary>
+    /// <summary>Drags the grid so that the named child is centred, then ends the drag; on a drag recognizer, moves the finger by DX.</summary>
     public static void Drag(GameObject grid, string child)
     {
+        if (grid.GetComponent<DragGestureRecognizer>() is DragGestureRecognizer finger)
+        {
+            finger.Move(new Vector2(F(child), 0));
+            return;
+        }
         var centre = grid.GetComponent<UICenterOnChild>() ?? throw new ArgumentException($"{grid.name} is no grid");
         centre.centeredObject = grid.transform.Find(child)?.gameObject ?? throw new ArgumentException($"no child {child}");
         foreach (var panel in All().Select(g => g.GetComponent<UIDraggablePanel>()).Where(p => p != null))
@@ -121,23 +126,33 @@ public static class Commands
         f.SetValue(c, v);
     }
 
-    /// <summary>Prints the scene as a player would see it: open panels, texts, sprites, textures, clickables.</summary>
+    /// <summary>
+    /// Prints the scene as a player would see it, a line for each open panel: its texts, sprites,
+    /// textures and faded widgets, and its clickable objects (marked *); then what OnGUI drew.
+    /// </summary>
     public static void Show()
     {
         Console.WriteLine($"[{Host.Scene} t={Time.time:F2}s] coins ${PlayerPrefs.GetFloat("VartualAmount"):n0}, banner: " +
             (MoPubAndroid.Banner == null ? "none" : MoPubAndroid.BannerHidden ? "hidden" : "shown"));
+        var line = new List<string>();
+        void Flush() { if (line.Count > 1 || (line.Count == 1 && !line[0].EndsWith(":"))) Console.WriteLine("  " + string.Join(" ", line)); line.Clear(); }
         foreach (var go in All().Where(g => g.activeInHierarchy))
         {
-            var parts = new List<string>();
-            if (go.GetComponent<UIPanel>() is UIPanel p && p.alpha < 1) parts.Add($"alpha {p.alpha:F2}");
-            if (go.GetComponent<UILabel>() is UILabel l) parts.Add($"\"{l.text}\"");
-            if (go.GetComponent<UISprite>() is UISprite s) parts.Add($"sprite {s.spriteName}");
-            if (go.GetComponent<UITexture>() is UITexture t && t.mainTexture != null) parts.Add($"texture {t.mainTexture.name}");
-            if (go.GetComponent<UIWidget>() is UIWidget w && w.alpha < 1) parts.Add($"alpha {w.alpha:F2}");
-            if (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<LanguageSelection>() != null) parts.Add("[click]");
-            if (go.GetComponent<UIPanel>() != null && parts.Count == 0) parts.Add("panel");
-            if (parts.Count > 0) Console.WriteLine($"  {go.name}: {string.Join(", ", parts)}");
+            var panel = go.GetComponent<UIPanel>();
+            if (panel != null && go.name.StartsWith("Panel"))
+            {
+                Flush();
+                line.Add(go.name + (panel.alpha < 1 ? $"(alpha {panel.alpha:F2})" : "") + ":");
+                continue;
+            }
+            var alpha = go.GetComponent<UIWidget>()?.alpha ?? panel?.alpha ?? 1;
+            var faded = alpha < 1 ? $"(alpha {alpha:F2})" : "";
+            if (go.GetComponent<UILabel>() is UILabel l) line.Add($"{go.name}{faded} \"{l.text}\"");
+            else if (go.GetComponent<UISprite>() is UISprite s) line.Add($"{go.name}{faded}={s.spriteName}");
+            else if (go.GetComponent<UITexture>() is UITexture t) line.Add($"{go.name}{faded}=[{t.mainTexture?.name}]");
+            if (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<LanguageSelection>() != null) line.Add(go.name + faded + "*");
         }
+        Flush();
         foreach (var drawn in Host.GuiDrawn) Console.WriteLine($"  gui {drawn}");
     }
 }

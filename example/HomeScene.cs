@@ -63,6 +63,7 @@ public static partial class Scenes
         Button(car + "CarBuyNitro", ui, "buttonCarBuyNitro");
         Button(car + "CarSelect", ui, "buttonCarSelect");
         Button(car + "PlusCar", ui);
+        Button(car + "Back", ui);
         Widget<UILabel>(car + "LabelCarCoins", "labelCarCoins");
         Widget<UISprite>(car + "SpriteCarName", "spriteCarName");
         Widget<UISprite>(car + "SpriteCarSpecs", "spriteCarSpecs");
@@ -135,6 +136,7 @@ public static partial class Scenes
         Button(track + "TrackBuyButton", ui, "buttonTrackBuy");
         Button(track + "TrackSelectButton", ui, "buttonTrackSelect");
         Button(track + "PlusTrack", ui);
+        Button(track + "Back", ui);
         Widget<UILabel>(track + "LabelTrackCoins", "labelTrackCoins");
         Panel(track + "PanelTrackBuyPopUp").SetActive(false);
         Widget<UILabel>(track + "PanelTrackBuyPopUp/LabelTrackBuyPopUp");
@@ -152,6 +154,7 @@ public static partial class Scenes
         }
         At(location + "LocationGrid", typeof(UICenterOnChild));
         Button(location + "LocationSelectButton", ui);
+        Button(location + "Back", ui);
 
         var selection = ui.GetComponent<TrackAndLocationSelection>();
         selection.arrayTrackPrices = TrackPrices;

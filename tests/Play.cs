@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -30,4 +31,29 @@ public static class Play
         Fresh();
         Host.LoadScene("LoadingScene");
     }
+
+    /// <summary>Starts afresh with these preferences and waits for the home screen.</summary>
+    public static void Home(params (string key, object value)[] prefs)
+    {
+        Fresh();
+        foreach (var (key, value) in prefs)
+            if (value is int i) PlayerPrefs.SetInt(key, i);
+            else if (value is float f) PlayerPrefs.SetFloat(key, f);
+            else PlayerPrefs.SetString(key, (string)value);
+        Host.LoadScene("LoadingScene");
+        Commands.Run("wait 4.2");
+    }
+
+    /// <summary>Types the commands into the example, one a line.</summary>
+    public static void Type(params string[] lines)
+    {
+        foreach (var line in lines) Commands.Run(line);
+    }
+
+    public static GameObject Object(string name) => Commands.Find(name);
+    public static bool Open(string name) => Commands.All().Any(g => g.name == name && g.activeInHierarchy);
+    public static string Text(string name) => Object(name).GetComponent<UILabel>().text;
+    public static string Sprite(string name) => Object(name).GetComponent<UISprite>().spriteName;
+    public static float Coins => PlayerPrefs.GetFloat("VartualAmount");
+    public static bool Logged(string line) => Log.Contains(line);
 }

@@ -97,6 +97,8 @@ public class TrackAndLocationSelection : MonoBehaviour
 	{
 		panelDragCentre.onDragFinished -= DragFinished;
 		CarSelection.SelectedCarColorListner -= SelectedCarColor;
+		LanguageSelection.onLanguageChangeEvent -= TrackLockedImagesLocalization;
+		LanguageSelection.onLanguageChangeEvent -= LocationImagesLocalization;
 	}
 
 	void SelectedCarColor (string carName, string carColor) 

@@ -86,6 +86,13 @@ public class UIGameScript:MonoBehaviour
 		LanguageSelection.onLanguageChangeEvent+=SetAccelerationControlState;
 		LanguageSelection.onLanguageChangeEvent+=UpdateSettingsBackground;
 	}
+
+	void OnDisable()
+	{
+		LanguageSelection.onLanguageChangeEvent-=SetControlState;
+		LanguageSelection.onLanguageChangeEvent-=SetAccelerationControlState;
+		LanguageSelection.onLanguageChangeEvent-=UpdateSettingsBackground;
+	}
 	
 	void LanguageSelectionGameScene()
 	{

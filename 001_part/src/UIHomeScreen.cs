@@ -93,6 +93,8 @@ public class UIHomeScreen : MonoBehaviour
 
 	void OnDisable ()
 	{
+		LanguageSelection.onLanguageChangeEvent -= SetControlState;
+		LanguageSelection.onLanguageChangeEvent -= SetAccelerationControlState;
 		dragRecognizer.OnDragMove -= OnDrag;
 		PurchaseScript.RemoveAdsListner -= RemoveAds;
 	}
@@ -190,6 +192,7 @@ public class UIHomeScreen : MonoBehaviour
 		}
 		mainCamera = Camera.main;
 		mainCamera.fieldOfView = 60 ;
+		GooglePlayScript = Camera.main.GetComponent<GooglePlay> (); 
 		if (showAds) {
 			//Mope
 			if (screenSize < 5.0f) {
@@ -198,7 +201,6 @@ public class UIHomeScreen : MonoBehaviour
 				MoPubAndroid.createBanner (_bannerAdUnitIdTablet, MoPubAdPlacement.BottomCenter);
 			}
 			MoPubAndroid.hideBanner (false);
-			GooglePlayScript = Camera.main.GetComponent<GooglePlay> (); 
 			GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true; 
 			GooglePlayGames.PlayGamesPlatform.Activate ();
 			Social.localUser.Authenticate ((bool success) => {

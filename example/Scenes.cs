@@ -140,7 +140,8 @@ public static partial class Scenes
         {
             if (field.GetValue(script) is Object existing && existing) continue;
             var type = field.FieldType;
-            if (named.TryGetValue(field.Name, out var found) && found == null) continue;
+            if (named.TryGetValue(field.Name, out var found) && found is null) continue;
+            if (!(found is null) && !found) found = null;
             if (typeof(Component).IsAssignableFrom(type) && (found != null || type.Name.StartsWith("UI")))
             {
                 var child = found ?? Make(field.Name, script.transform);

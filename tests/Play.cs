@@ -44,6 +44,14 @@ public static class Play
         Commands.Run("wait 4.2");
     }
 
+    /// <summary>From a fresh start with these preferences, a Quick Race up to the green light.</summary>
+    public static GameScript Race(params (string key, object value)[] prefs)
+    {
+        Home(prefs);
+        Type("click QuickRace", "wait 4.1", "wait 6.3");
+        return Object("UIGameObject").GetComponent<GameScript>();
+    }
+
     /// <summary>Types the commands into the example, one a line.</summary>
     public static void Type(params string[] lines)
     {

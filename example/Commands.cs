@@ -107,7 +107,7 @@ public static class Commands
         if (v.Length > 3) go.transform.eulerAngles = new Vector3(0, v[3], 0);
     }
 
-    /// <summary>A server's or plug-in's call: the named method with a text argument, or none.</summary>
+    /// <summary>A server's or plug-in's call: the named method with a text argument, as native plug-ins send, or none.</summary>
     public static void Send(GameObject go, string method, string arg)
     {
         if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg);
@@ -116,10 +116,12 @@ public static class Commands
     /// <summary>What the editor does: sets an inspector field to a number, text, flag or object name.</summary>
     public static void Set(GameObject go, string component, string field, string value)
     {
-        var c = go.GetComponent(component) ?? throw new ArgumentException($"no {component} on {go.name}");
+        var c = go.GetComponent(component) ?? go.GetComponent(ComponentType(component)) ?? throw new ArgumentException($"no {component} on {go.name}");
         var f = c.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
             ?? throw new ArgumentException($"no field {field} on {component}");
+        var xyz = value.Split(',');
         object v = f.FieldType == typeof(string) ? value
+            : f.FieldType == typeof(Vector3) ? new Vector3(F(xyz[0]), F(xyz[1]), F(xyz[2]))
             : f.FieldType == typeof(GameObject) ? Find(value)
             : typeof(Component).IsAssignableFrom(f.FieldType) ? Find(value).GetComponent(f.FieldType)
             : Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture);
@@ -147,12 +149,19 @@ public static class Commands
             }
             var alpha = go.GetComponent<UIWidget>()?.alpha ?? panel?.alpha ?? 1;
             var faded = alpha < 1 ? $"(alpha {alpha:F2})" : "";
-            if (go.GetComponent<UILabel>() is UILabel l) line.Add($"{go.name}{faded} \"{l.text}\"");
+            if (go.GetComponent<UILabel>() is UILabel l) line.Add($"{go.name}{faded} \"{l.text}\"" + (l.color.Equals(Color.white) ? "" : $"({l.color})"));
             else if (go.GetComponent<UISprite>() is UISprite s) line.Add($"{go.name}{faded}={s.spriteName}");
             else if (go.GetComponent<UITexture>() is UITexture t) line.Add($"{go.name}{faded}=[{t.mainTexture?.name}]");
             if (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<LanguageSelection>() != null) line.Add(go.name + faded + "*");
         }
         Flush();
+        foreach (var car in All().Where(g => g.activeInHierarchy && g.GetComponent<Rigidbody>() != null))
+        {
+            var wheel = car.GetComponentsInChildren(typeof(WheelCollider)).Cast<WheelCollider>().FirstOrDefault();
+            Console.WriteLine($"  car {car.name} at {car.transform.position} yaw {car.transform.eulerAngles.y:F0} speed {car.GetComponent<Rigidbody>().velocity.magnitude:F1}" +
+                (wheel == null ? "" : $" steer {wheel.steerAngle:F1} torque {wheel.motorTorque:F0}") +
+                (car.GetComponent<AudioSource>() is AudioSource a ? $" engine {(a.isPlaying ? "on" : "off")} pitch {a.pitch:F2}" : ""));
+        }
         foreach (var drawn in Host.GuiDrawn) Console.WriteLine($"  gui {drawn}");
     }
 }

@@ -152,8 +152,8 @@ public static partial class Scenes
     {
         var car = Make($"AI_Car_{i + 1}", null, typeof(Rigidbody), typeof(AudioSource), typeof(AICar_Script));
         car.transform.position = OnLoop(0) + new Vector3(-6 + 4 * i, 0, -8);
-        car.transform.eulerAngles = new Vector3(0, YawOnLoop(0.25f), 0);
-        Make($"AI_Car_{i + 1}_Body", car.transform, typeof(Renderer), typeof(CarTextureScript)).name = $"AI_Car_{i + 1}";
+        car.transform.eulerAngles = new Vector3(0, YawOnLoop(0), 0);
+        Make($"AI_Car_{i + 1}_Body", car.transform, typeof(Renderer), typeof(CarTextureScript));
         var plate = Make($"AI_Plate_{i + 1}", car.transform, typeof(BoxCollider), typeof(AI_CarPlate));
         plate.GetComponent<AI_CarPlate>().carBody = car;
         var script = car.GetComponent<AICar_Script>();
@@ -181,8 +181,8 @@ public static partial class Scenes
         var wrongWay = Make("WrongWayTriggers", root.transform, typeof(BoxCollider), typeof(WrongwayDetector));
         wrongWay.transform.position = OnLoop(0.1f);
         wrongWay.transform.eulerAngles = new Vector3(0, YawOnLoop(0.1f), 0);
-        Make("LeftTurn", root.transform, typeof(BoxCollider), typeof(ShowDirection)).transform.position = OnLoop(0.3f);
-        Make("RightTurn", root.transform, typeof(BoxCollider), typeof(ShowDirection)).transform.position = OnLoop(0.6f);
+        // One turn zone a track: each zone's ShowDirection sets the one arrow every frame.
+        Make(track % 2 == 0 ? "LeftTurn" : "RightTurn", root.transform, typeof(BoxCollider), typeof(ShowDirection)).transform.position = OnLoop(0.3f);
         var ground = Make("BottomSurface", root.transform, typeof(Renderer), typeof(BoxCollider), typeof(BottomSurfaceScript));
         ground.GetComponent<BottomSurfaceScript>().textures = Enumerable.Range(0, 5).Select(i => Art("Ground" + i)).ToArray();
         foreach (var script in root.GetComponentsInChildren(typeof(MonoBehaviour))) Wire(script);

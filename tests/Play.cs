@@ -64,4 +64,8 @@ public static class Play
     public static string Sprite(string name) => Object(name).GetComponent<UISprite>().spriteName;
     public static float Coins => PlayerPrefs.GetFloat("VartualAmount");
     public static bool Logged(string line) => Log.Contains(line);
+
+    /// <summary>A private field's value, read as the inspector's debug view would.</summary>
+    public static T Private<T>(object script, string field) =>
+        (T)script.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(script);
 }

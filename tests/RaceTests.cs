@@ -43,10 +43,15 @@ public class RaceTests
     }
 
     [Fact]
-    public void TiltSteeringWithPaddleShowsAccelerateAndBrakeButtons()
+    public void TiltSteeringWithPaddleShowsPedalsThatSinkWhilePressed()
     {
         Play.Race(("Control", 1), ("MANUAL_ACCELERATION", 0));
         Assert.True(Play.Open("Accelarate") && Play.Open("Brake") && !Play.Open("ButtonLeftTurn"));
+        var pedal = Play.Object("SpriteAccelarate").transform;
+        Play.Type("press Accelarate");
+        Assert.Equal(-5, pedal.localPosition.y);
+        Play.Type("release Accelarate");
+        Assert.Equal(0, pedal.localPosition.y);
     }
 
     [Fact]

@@ -58,7 +58,8 @@ public static class Commands
         new[] { t }.Concat(t.Cast<Transform>().SelectMany(Tree));
 
     static Type ComponentType(string name) =>
-        typeof(MonoBehaviour).Assembly.GetType(name) ?? throw new ArgumentException($"no component named {name}");
+        typeof(MonoBehaviour).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t))
+        ?? throw new ArgumentException($"no component named {name}");
 
     public static void Click(GameObject go)
     {

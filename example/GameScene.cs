@@ -24,7 +24,18 @@ public static partial class Scenes
     {
         MainCamera(typeof(GooglePlay), typeof(GameCenter), typeof(LoadingScript), typeof(SmoothFolow));
         var ui = Make("UIGameObject", null, typeof(AudioSource), typeof(GameScript), typeof(UIGameScript));
-        Make("Multi", null, typeof(MultiPlayer3Js));
+        var multi = Multi(typeof(MultiPlayer3Js), typeof(GameMultiPlayer));
+        if (PlayerPrefs.GetInt("MultiPlayer", 1) == 1)
+        {
+            // The opponents' cars, which the match plug-in moves through Multi.
+            foreach (var (car, n) in new[] { ("Server", 0), ("Client1", 1), ("Client2", 2) })
+            {
+                var remote = Make(car, null, typeof(Rigidbody), typeof(MultiPlayerCarScript));
+                remote.transform.position = OnLoop(0) + new Vector3(-6 + 4 * n, 0, -8);
+                Make(car + "CarPlate", remote.transform, typeof(BoxCollider));
+            }
+            multi.GetComponent<GameMultiPlayer>().userCar = GameObject.Find("Server");
+        }
 
         // HUD of the race panel, at the paths the car scripts look up.
         Panel("Root2DRace/Camera/PanelRace");

@@ -2,6 +2,7 @@
 // the same button messages, the panels with their buttons (each named after the message it sends),
 // the garage's cars, the track and location grids, the shop and the settings.
 using System;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -20,6 +21,9 @@ public static partial class Scenes
             typeof(ControlOptionScript), typeof(SoundOptionScriptNGUI), typeof(ApplifierVideo),
             typeof(GoogleIABEventListener), typeof(DragGestureRecognizer));
         named["dragRecognizer"] = ui;
+        Multi(typeof(SplashScriptNGUI), typeof(DownloadSpeedTest));
+        Panel(Root + "PanelPopUpMultiPlayer");
+        Widget<UILabel>(Root + "PanelPopUpMultiPlayer/LabelMultiPlayer");
         Make("ColliderCentre", null).SetActive(false);
         Make("ColliderFullScreen", null);
 
@@ -50,7 +54,7 @@ public static partial class Scenes
         // The tweens wait for the code to play them.
         foreach (var tween in GameObject.Find("UI Root").GetComponentsInChildren(typeof(UITweener))) ((UITweener)tween).enabled = false;
         ui.GetComponent<PurchaseScript>().labelCoins = named["LabelInAppCoins"].GetComponent<UILabel>();
-        foreach (var script in ui.GetComponents<MonoBehaviour>()) Wire(script);
+        foreach (var script in ui.GetComponents<MonoBehaviour>().Concat(GameObject.Find("Multi").GetComponents<MonoBehaviour>())) Wire(script);
     }
 
     static void Garage(GameObject ui)

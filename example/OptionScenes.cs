@@ -12,6 +12,7 @@ public static partial class Scenes
     static GameObject OptionScene(params Type[] scripts)
     {
         MainCamera(typeof(LoadingScript));
+        MenuMusic();
         return Make("UIGameObject", null, new[] { typeof(AudioSource), typeof(MediaPlayer), typeof(BaseGUIScriptNGUI) }.Concat(scripts).ToArray());
     }
 

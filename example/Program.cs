@@ -4,9 +4,10 @@ using UnityEngine;
 
 public static class Program
 {
-    public static void Main()
+    /// <summary>Starts from LoadingScene, or from the scene named as the first argument, as the editor plays an open scene.</summary>
+    public static void Main(string[] args)
     {
-        Scenes.Start();
+        Scenes.Start(args.Length > 0 ? args[0] : "LoadingScene");
         string line;
         while ((line = System.Console.ReadLine()) != null && line.Trim() != "quit")
             Commands.Run(line);

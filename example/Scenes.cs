@@ -44,12 +44,12 @@ public static partial class Scenes
                 field.SetValue(script, "");
     }
 
-    /// <summary>Starts the game afresh from its first scene.</summary>
-    public static void Start()
+    /// <summary>Starts the game afresh from its first scene, or from the one named.</summary>
+    public static void Start(string scene = "LoadingScene")
     {
         Host.Reset();
         Host.SceneBuilder = Build;
-        Host.LoadScene("LoadingScene");
+        Host.LoadScene(scene);
     }
 
     static void LoadingScene()
@@ -63,8 +63,29 @@ public static partial class Scenes
         tweens[1].duration = 0.1f;
         tweens[1].enabled = false;
         Make("ScriptLoading", null, typeof(ScriptLoading)).GetComponent<ScriptLoading>().textureLogo = logo.GetComponent<UITexture>();
+        MenuMusic();
+    }
+
+    /// <summary>The menu music object, kept across loads once made.</summary>
+    static void MenuMusic()
+    {
         if (GameObject.Find("AudioListener") == null)
             Make("AudioListener", null, typeof(BackgroundAudioScript)).GetComponent<BackgroundAudioScript>().audioClip = Clip("menu music");
+    }
+
+    /// <summary>
+    /// The match plug-in's receiver: the server's calls come to Multi. The speed test downloads a file of
+    /// this machine and pings this machine.
+    /// </summary>
+    static GameObject Multi(params Type[] components)
+    {
+        var multi = Make("Multi", null, new[] { typeof(AddUserToConstants) }.Concat(components).ToArray());
+        if (multi.GetComponent<DownloadSpeedTest>() is DownloadSpeedTest speed)
+        {
+            speed.url = new Uri(typeof(Scenes).Assembly.Location).AbsoluteUri;
+            speed.pingAddress = "127.0.0.1";
+        }
+        return multi;
     }
 
     static GameObject MainCamera(params Type[] components)

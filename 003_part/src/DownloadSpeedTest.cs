@@ -8,6 +8,8 @@ public class DownloadSpeedTest : MonoBehaviour
 {
     public string url = "http://downloads.example/Demo/carumba.jpg";
 
+    public string pingAddress = "203.0.113.15";
+
     public float startTime;
 
     public float EllapesTime;
@@ -30,7 +32,7 @@ public class DownloadSpeedTest : MonoBehaviour
     {
         Time.timeScale = 1;
         Debug.Log("InStart");
-        pi = new Ping("203.0.113.15");
+        pi = new Ping(pingAddress);
     }
 
     public virtual void OnGUI()
@@ -40,7 +42,7 @@ public class DownloadSpeedTest : MonoBehaviour
         {
             StartCoroutine(Download());
             pi.DestroyPing();
-            pi = new Ping("203.0.113.15");
+            pi = new Ping(pingAddress);
             once = false;
         }
         if (pi.isDone)

@@ -177,8 +177,12 @@ namespace UnityEngine
         public static Color color = Color.white;
         public static Matrix4x4 matrix => new Matrix4x4();
 
+        /// <summary>Where the open window's contents start: inside GUI.Window, rects are relative to it.</summary>
+        static Vector2 origin;
+
         static bool Clicked(Rect r, string what)
         {
+            r = new Rect(r.x + origin.x, r.y + origin.y, r.width, r.height);
             Host.GuiDrawn.Add($"button {what} at {r}");
             return Host.GuiClick is Vector2 p && r.Contains(p);
         }
@@ -192,7 +196,9 @@ namespace UnityEngine
         public static Rect Window(int id, Rect r, WindowFunction func, Texture image, GUIStyle style)
         {
             Host.GuiDrawn.Add($"window {id} {image?.name} at {r}");
-            func(id);
+            origin = new Vector2(r.x, r.y);
+            try { func(id); }
+            finally { origin = new Vector2(0, 0); }
             return r;
         }
     }

@@ -39,7 +39,7 @@ public static class Commands
                 default: Console.WriteLine($"unknown command: {a[0]}"); break;
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
+        catch (Exception e)
         {
             Console.WriteLine($"error: {e.Message}");
         }

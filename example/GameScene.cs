@@ -122,32 +122,10 @@ public static partial class Scenes
 
     static void RaceSettings(GameObject ui)
     {
-        var settings = "Root2DRace/Camera/PanelSettings/";
-        Panel("Root2DRace/Camera/PanelSettings");
-        Widget<UITexture>(settings + "SettingsBG", "settingsBG");
-        Button(settings + "SteeringAccelerometer", ui, "buttonSteeringAccelerometer");
-        Button(settings + "SteeringJoystick", ui, "buttonSteeringJoystick");
-        Widget<UISprite>(settings + "SpriteSteeringAccelerometer", "spriteSteeringAccelerometer");
-        Widget<UISprite>(settings + "SpriteSteeringJoystick", "spriteSteeringJoystick");
-        Widget<UILabel>(settings + "LabelSteering", "labelSteering");
-        Widget<UILabel>(settings + "LabelAccelaration", "labelAccelaration");
-        foreach (var (panel, modes) in new[] { ("PanelAccelerometerAcceleration", new[] { "AccelerationAccelerometer2", "AccelerationAutomatic2" }),
-                                               ("PanelJoystickAcceleration", new[] { "AccelerationAccelerometer3", "AccelerationAutomatic3", "AccelerationPaddle3" }) })
-        {
-            Panel(settings + panel);
-            foreach (var mode in modes)
-            {
-                Button(settings + panel + "/" + mode, ui);
-                Widget<UISprite>(settings + panel + "/Sprite" + mode, "sprite" + mode);
-            }
-        }
-        Button(settings + "Sensitivity", ui, "sliderSensitivity").AddComponent(typeof(UISlider));
-        Button(settings + "SoundOn/SoundOnOff", ui, "buttonSoundOn");
-        Button(settings + "SoundOff/SoundOnOff", ui, "buttonSoundOff");
-        Button(settings + "EffectsOn/EffectsOnOff", ui, "buttonEffectsOn");
-        Button(settings + "EffectsOff/EffectsOnOff", ui, "buttonEffectsOff");
-        Button(settings + "Language", ui, null, null, "LanguageSelectionGameScene").AddComponent(typeof(LanguageSelection));
-        Button(settings + "BackSettings", ui);
+        ControlSettings("Root2DRace/Camera/PanelSettings", ui, "LanguageSelectionGameScene");
+        SoundButtons("Root2DRace/Camera/PanelSettings", ui);
+        Widget<UITexture>("Root2DRace/Camera/PanelSettings/SettingsBG", "settingsBG");
+        Button("Root2DRace/Camera/PanelSettings/BackSettings", ui);
     }
 
     /// <summary>The waypoints of a track: a loop of named children in driving order.</summary>

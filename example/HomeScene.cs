@@ -176,8 +176,16 @@ public static partial class Scenes
 
     static void SettingsAndSound(GameObject ui)
     {
-        var settings = Root + "PanelSettings/";
-        Panel(Root + "PanelSettings");
+        ControlSettings(Root + "PanelSettings", ui, "LanguageSelection");
+        SoundButtons(Root + "PanelSound", ui);
+        Button(Root + "PanelSound/SelectFromItunes", ui, "buttonSelectFromItunes", typeof(UIImageButton));
+    }
+
+    /// <summary>The steering, acceleration, sensitivity and language settings, on the home screen and in the race.</summary>
+    static void ControlSettings(string path, GameObject ui, string languageMessage)
+    {
+        var settings = path + "/";
+        Panel(path);
         Button(settings + "SteeringAccelerometer", ui, "buttonSteeringAccelerometer");
         Button(settings + "SteeringJoystick", ui, "buttonSteeringJoystick");
         Widget<UISprite>(settings + "SpriteSteeringAccelerometer", "spriteSteeringAccelerometer");
@@ -195,15 +203,17 @@ public static partial class Scenes
             }
         }
         Button(settings + "Sensitivity", ui, "sliderSensitivity").AddComponent(typeof(UISlider));
-        Button(settings + "Language", ui, null, null, "LanguageSelection").AddComponent(typeof(LanguageSelection));
+        Button(settings + "Language", ui, null, null, languageMessage).AddComponent(typeof(LanguageSelection));
+    }
 
-        var sound = Root + "PanelSound/";
-        Panel(Root + "PanelSound");
-        Button(sound + "SoundOn/SoundOnOff", ui, "buttonSoundOn");
-        Button(sound + "SoundOff/SoundOnOff", ui, "buttonSoundOff");
-        Button(sound + "EffectsOn/EffectsOnOff", ui, "buttonEffectsOn");
-        Button(sound + "EffectsOff/EffectsOnOff", ui, "buttonEffectsOff");
-        Button(sound + "SelectFromItunes", ui, "buttonSelectFromItunes", typeof(UIImageButton));
+    /// <summary>The music and effects switches: each shows the button for the state it is in.</summary>
+    static void SoundButtons(string path, GameObject ui)
+    {
+        Panel(path);
+        Button(path + "/SoundOn/SoundOnOff", ui, "buttonSoundOn");
+        Button(path + "/SoundOff/SoundOnOff", ui, "buttonSoundOff");
+        Button(path + "/EffectsOn/EffectsOnOff", ui, "buttonEffectsOn");
+        Button(path + "/EffectsOff/EffectsOnOff", ui, "buttonEffectsOff");
     }
 
     static void Shop(GameObject ui)

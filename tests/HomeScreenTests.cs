@@ -111,19 +111,24 @@ public class HomeScreenTests
     [Fact]
     public void SettingsAndSoundAreSavedAndLoggedOnLeaving()
     {
-        Play.Home();
-        Play.Type("click Help", "click Settings", "click SteeringJoystick", "slide Sensitivity 0.5");
+        Play.Home(("Effect", 0));
+        var click = Play.Object("UIGameObject").GetComponent<AudioSource>();
+        Play.Type("click Help");
+        Assert.False(click.isPlaying);
+        Play.Type("click Settings", "click SteeringJoystick", "slide Sensitivity 0.5");
         Assert.Equal(2, PlayerPrefs.GetInt("Control"));
         Assert.Equal(1, PlayerPrefs.GetInt("MANUAL_ACCELERATION"));
         Assert.Equal(0.5f, PlayerPrefs.GetFloat("SensitivityOffset"));
         Assert.Equal("Use on-screen arrow buttons to control steering", Play.Text("LabelSteering"));
         Play.Type("click Sound");
         Assert.True(Play.Logged("Flurry: SettingsChanged {Sensitivity=0.5, Steering=Joystick, Accelaration=Accelerometer}"));
-        Play.Type("click SoundOnOff");
+        Play.Type("click SoundOnOff", "click EffectsOnOff");
         Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Effect"));
+        Play.Type("click Settings");
+        Assert.True(click.isPlaying);
         Assert.True(Play.Object("AudioListener").GetComponent<AudioSource>().mute);
-        Play.Type("click Back");
-        Assert.Contains(Play.Log, l => l.StartsWith("Flurry: SoundChanged") && l.Contains("Sound=Off"));
+        Assert.Contains(Play.Log, l => l.StartsWith("Flurry: SoundChanged {Effects=On, Sound=Off}"));
     }
 
     [Fact]

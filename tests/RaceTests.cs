@@ -69,7 +69,7 @@ public class RaceTests
     [Fact]
     public void ThreeLapsEndOnTheResultWithRewardAndScorePosted()
     {
-        var game = Play.Race(("VartualAmount", 100f));
+        var game = Play.Race(("VartualAmount", 100f), ("Effect", 1));
         Social.Reported.Clear();
         Assert.False(game.isNitroActive);
         Play.Type("wait 10", "trigger FinishLine Plate");
@@ -78,7 +78,9 @@ public class RaceTests
         Play.Type("wait 10", "trigger FinishLine Plate");
         Play.Type("trigger FinishLine AI_Plate_1", "trigger FinishLine AI_Plate_1", "trigger FinishLine AI_Plate_1");
         Assert.True(game.aiCarReceOver[0]);
+        Assert.True(game.GetCarObject().GetComponent<AudioSource>().isPlaying);
         Play.Type("wait 10", "trigger FinishLine Plate");
+        Assert.False(game.GetCarObject().GetComponent<AudioSource>().isPlaying);
         Assert.Equal(600, Play.Coins);
         Assert.Equal("LEADERBOARD_ID_2", Social.Reported.Single().board);
         Assert.InRange(Social.Reported.Single().score, 3000, 3100);

@@ -45,7 +45,7 @@ public class ShopTests
         Assert.True(Play.Open("VideoAds"));
         Play.Type("click VideoAds");
         Assert.Equal(800, Play.Coins);
-        Assert.False(Commands.All().Any(g => g.name == "VideoAds" && g.activeSelf));
+        Assert.DoesNotContain(Commands.All(), g => g.name == "VideoAds" && g.activeSelf);
         Assert.Equal("$800", Commands.All().Single(g => g.name == "LabelCarCoins").GetComponent<UILabel>().text);
         Play.Object("UIGameObject").GetComponent<ApplifierVideo>().ApplifierImpactVideoCompleted("other", false);
         Assert.Equal(800, Play.Coins);

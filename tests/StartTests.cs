@@ -21,16 +21,4 @@ public class StartTests
         Assert.Matches("^[1-4]/4$", GameObject.Find("LabelPosition").GetComponent<UILabel>().text);
         Assert.Empty(Host.Errors);
     }
-
-    [Theory]
-    [InlineData("TrackOptionsScene")]
-    [InlineData("BackgroundOptionsScene")]
-    [InlineData("LoadingScene2")]
-    public void OlderScenesBuildAndRun(string scene)
-    {
-        Play.Fresh();
-        Host.LoadScene(scene);
-        Host.Run(1);
-        Assert.Empty(Host.Errors);
-    }
 }

@@ -36,8 +36,9 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keptOnLoad = true;
         }
 
+        /// <summary>The first component of that type on an active object.</summary>
         public static Object FindObjectOfType(Type type) =>
-            Host.Live().SelectMany(g => g.components).FirstOrDefault(c => type.IsInstanceOfType(c));
+            Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 
         public static Object Instantiate(Object original) => Instantiate(original, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>

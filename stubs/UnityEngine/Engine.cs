@@ -129,7 +129,7 @@ namespace UnityEngine
     /// <summary>The host sets rpm; the game's torque and steering are kept.</summary>
     public class WheelCollider : Collider
     {
-        public float rpm, motorTorque, brakeTorque, steerAngle;
+        public float rpm, motorTorque, steerAngle;
     }
 
     public struct ContactPoint

@@ -40,7 +40,6 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type) =>
             Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 
-        public static Object Instantiate(Object original) => Instantiate(original, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Instantiate(original, t => { t.position = position; t.rotation = rotation; });
 
@@ -56,7 +55,7 @@ namespace UnityEngine
             foreach (var component in map.Values.OfType<Component>()) component.Remap(map);
             copy.name = source.name + "(Clone)";
             copy.activeField = true;
-            place?.Invoke(copy.transform);
+            place(copy.transform);
             Host.Awaken(copy);
             return original is GameObject ? copy : map[original];
         }
@@ -72,7 +71,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
         GameObject(string name, bool withTransform)
         {
@@ -171,8 +169,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() => owner.GetComponents<T>();
         public Component[] GetComponents(Type type) => owner.GetComponents(type);
         public Component[] GetComponentsInChildren(Type type) => owner.GetComponentsInChildren(type);
-        public void SendMessage(string method) => owner.SendMessage(method);
-        public void SendMessage(string method, object value) => owner.SendMessage(method, value);
 
         /// <summary>The game calls FindChild on values typed Component: it looks under this transform.</summary>
         public Transform FindChild(string path) => transform.Find(path);
@@ -262,7 +258,6 @@ namespace UnityEngine
         public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 point) => rotation = Quaternion.LookRotation(point - position);
         public Vector3 InverseTransformPoint(Vector3 point) => Quaternion.Inverse(rotation) * (point - position);
-        public Vector3 TransformPoint(Vector3 point) => position + rotation * point;
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 

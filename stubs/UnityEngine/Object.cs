@@ -207,10 +207,13 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         internal Transform parentField;
-        internal readonly List<Transform> children = new List<Transform>();
+        internal List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
+
+        /// <summary>A copy starts with no children; the copy's own children are added to it.</summary>
+        internal override void ResetCopy() => children = new List<Transform>();
 
         public Transform parent
         {

@@ -40,14 +40,11 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type) =>
             Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Instantiate(original, t => { t.position = position; t.rotation = rotation; });
-
         /// <summary>
         /// Copies the object with its children and components; fields that point inside the
-        /// original point inside the copy. The copy is active and awakes at once.
+        /// original point inside the copy. The copy is placed, active, and awakes at once.
         /// </summary>
-        static Object Instantiate(Object original, Action<Transform> place)
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             var source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -55,7 +52,8 @@ namespace UnityEngine
             foreach (var component in map.Values.OfType<Component>()) component.Remap(map);
             copy.name = source.name + "(Clone)";
             copy.activeField = true;
-            place(copy.transform);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             Host.Awaken(copy);
             return original is GameObject ? copy : map[original];
         }

@@ -74,7 +74,7 @@ namespace UnityEngine
         /// <summary>The objects of the running scene that have no parent.</summary>
         public static IEnumerable<GameObject> Roots() => Live().Where(g => g.transform.parent == null);
 
-        /// <summary>Destroys every object (kept ones too), clears time, preferences and queues: a fresh start.</summary>
+        /// <summary>Destroys every object (kept ones too), clears time, preferences, input and queues: a fresh start.</summary>
         public static void Reset()
         {
             foreach (var g in Live().Where(g => g.transform.parent == null)) Remove(g);
@@ -82,6 +82,8 @@ namespace UnityEngine
             pendingLevel = null; Scene = null; Frame = 0; GuiClick = null;
             Time.Reset();
             PlayerPrefs.DeleteAll();
+            Input.axes.Clear();
+            Input.acceleration = Vector3.zero;
         }
 
         /// <summary>Loads a scene at once: all but the kept objects go, the builder makes the new ones, they awake.</summary>

@@ -150,12 +150,16 @@ public class HomeScreenTests
     {
         Play.Home();
         var camera = Camera.main.transform;
+        Play.Type("drag UIGameObject -40", "wait 0.1");
+        Assert.Equal(new Vector3(21f, 7, 0), camera.position);
         Play.Type("send UIGameObject OnDoubleTap", "wait 1.1");
         Assert.Equal(new Vector3(21.85f, 7.64f, 0), camera.position);
         Assert.Equal(0, Commands.All().Single(g => g.name == "PanelBottom").GetComponent<TweenPosition>().tweenFactor);
-        Play.Type("send UIGameObject OnDoubleTap", "wait 1.1");
-        Assert.Equal(new Vector3(21f, 7, 0), camera.position);
         Play.Type("drag UIGameObject -40", "wait 0.1");
         Assert.NotEqual(0f, camera.position.z, 1);
+        Play.Type("wait 1", "send UIGameObject OnDoubleTap", "wait 1.1");
+        Assert.Equal(new Vector3(21f, 7, 0), camera.position);
+        Play.Type("drag UIGameObject -40", "wait 0.1");
+        Assert.Equal(new Vector3(21f, 7, 0), camera.position);
     }
 }

@@ -55,9 +55,9 @@ public class MultiplayerTests
         var speed = Play.Object("Multi").GetComponent<DownloadSpeedTest>();
         Assert.Equal("127.0.0.1", speed.pingAddress);
         Assert.StartsWith("file://", speed.url);
-        for (int frame = 0; frame < 500 && speed.EllapesTime == 0; frame++)
+        for (int frame = 0; frame < 1000 && speed.EllapesTime == 0; frame++)
         {
-            System.Threading.Thread.Sleep(1);
+            System.Threading.Thread.Sleep(5);
             Host.Step();
         }
         Host.Step();

@@ -116,7 +116,7 @@ public class UIHomeScreen : MonoBehaviour
 			tweened = false;
 			
 			StartCoroutine(LerpMove(mainCamera.transform.position, farPositionCamera, nearFieldOfViewCamera, farFieldOfViewCamera, mainCamera.transform.localEulerAngles, farAngleCamera, 1f));
-			dragRecognizer.OnDragMove -= OnDrag;
+			dragRecognizer.OnDragMove += OnDrag;
 			colliderFullScreen.gameObject.SetActive(false);
 			colliderCentre.gameObject.SetActive(true);
 			
@@ -135,7 +135,7 @@ public class UIHomeScreen : MonoBehaviour
 			tweened	= true;
 			StartCoroutine(LerpMove(farPositionCamera, nearPositionCamera, farFieldOfViewCamera, nearFieldOfViewCamera, farAngleCamera, nearAngleCamera, 1f));
 			
-			dragRecognizer.OnDragMove += OnDrag;
+			dragRecognizer.OnDragMove -= OnDrag;
 			colliderCentre.gameObject.SetActive(false);
 			colliderFullScreen.gameObject.SetActive(true);
 			

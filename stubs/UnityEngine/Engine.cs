@@ -232,33 +232,31 @@ namespace UnityEngine
         public WWW(string url)
         {
             fetch = url.StartsWith("file://")
-                ? System.Threading.Tasks.Task.Run(() => System.IO.File.ReadAllBytes(new Uri(url).LocalPath))
+                ? System.IO.File.ReadAllBytesAsync(new Uri(url).LocalPath)
                 : client.GetByteArrayAsync(url);
         }
         public bool isDone => fetch.IsCompleted;
-        public byte[] bytes => fetch.IsCompletedSuccessfully ? fetch.Result : new byte[0];
-        public string error => fetch.IsFaulted ? fetch.Exception.GetBaseException().Message : null;
     }
 
     /// <summary>Pings the address in the background; time is the round trip in milliseconds, -1 when it failed.</summary>
     public class Ping
     {
         readonly System.Threading.Tasks.Task<long> send;
-        public Ping(string address)
+        public Ping(string address) { send = Send(address); }
+
+        static async System.Threading.Tasks.Task<long> Send(string address)
         {
-            send = System.Threading.Tasks.Task.Run(() =>
+            try
             {
-                try
+                using (var p = new System.Net.NetworkInformation.Ping())
                 {
-                    using (var p = new System.Net.NetworkInformation.Ping())
-                    {
-                        var reply = p.Send(address, 1000);
-                        return reply.Status == System.Net.NetworkInformation.IPStatus.Success ? reply.RoundtripTime : -1L;
-                    }
+                    var reply = await p.SendPingAsync(address, 1000);
+                    return reply.Status == System.Net.NetworkInformation.IPStatus.Success ? reply.RoundtripTime : -1L;
                 }
-                catch (Exception) { return -1L; }
-            });
+            }
+            catch (Exception) { return -1L; }
         }
+
         public bool isDone => send.IsCompleted;
         public int time => isDone ? (int)send.Result : -1;
         public void DestroyPing() { }

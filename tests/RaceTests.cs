@@ -115,7 +115,10 @@ public class RaceTests
         var clock = Commands.All().Single(g => g.name == "LabelTimeSecond").GetComponent<UILabel>().text;
         Play.Type("wait 2");
         Assert.Equal(clock, Commands.All().Single(g => g.name == "LabelTimeSecond").GetComponent<UILabel>().text);
-        Play.Type("click LeaderBoard", "click Settings", "click SteeringJoystick", "click BackSettings");
+        Play.Type("click LeaderBoard", "click MoreGames", "click Settings", "click SteeringJoystick", "click Language", "click BackSettings");
+        Assert.True(Play.Logged("Chartboost: more apps shown"));
+        Assert.Equal(0, PlayerPrefs.GetInt("LANGUAGE_SELECTION", 1));
+        Assert.Equal("SettingsGameScene/sound settings popup_Chinese", Play.Object("UIGameObject").GetComponent<UIGameScript>().settingsBG.mainTexture.name);
         Assert.True(Play.Logged("Social: leaderboard shown"));
         Assert.Equal(2, PlayerPrefs.GetInt("Control"));
         Assert.Contains(Play.Log, l => l.StartsWith("Flurry: SettingsChanged") && l.Contains("Steering=Joystick"));

@@ -9,7 +9,10 @@ public class ShopTests
     {
         Play.Home(("VartualAmount", 100f));
         Assert.True(Play.Logged("GoogleIAB: billing started"));
-        Play.Type("click AddOns", "click BronzePack");
+        Play.Type("click AddOns");
+        Assert.Equal("$100", Play.Text("LabelInAppCoins"));
+        Play.Type("click MoreGames", "click BronzePack");
+        Assert.True(Play.Logged("Chartboost: more apps shown"));
         Assert.True(Play.Logged("GoogleIAB: purchase com.tallevio.bronzepack.2"));
         Assert.Equal("Purchase failed: the payment was not made.", Play.Text("LabelWait"));
         Assert.True(Play.Open("TextureMessageAppStore"));
@@ -55,6 +58,8 @@ public class ShopTests
     public void LeaderBoardShowsWithAndWithoutAdsAndScoresPostAsHundredths()
     {
         Play.Home(("IsAdsRemoved", 1));
+        Assert.False(Commands.All().Single(g => g.name == "AdRemoval").activeSelf);
+        Assert.False(Commands.All().Single(g => g.name == "SpriteAdRemoval").activeSelf);
         Play.Type("click LeaderBoard");
         Assert.True(Play.Logged("Social: leaderboard shown"));
         Assert.Empty(Host.Errors);

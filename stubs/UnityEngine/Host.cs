@@ -186,8 +186,11 @@ namespace UnityEngine
                     if (o is GameObject g) Remove(g);
                     else if (o is Component c)
                     {
-                        if (c is MonoBehaviour mb && mb.awoken && mb.enabled && c.gameObject.activeInHierarchy) Call(mb, "OnDisable");
-                        if (c is MonoBehaviour m2 && m2.awoken) Call(m2, "OnDestroy");
+                        if (c is MonoBehaviour mb && mb.awoken)
+                        {
+                            if (mb.enabled && c.gameObject.activeInHierarchy) Call(mb, "OnDisable");
+                            Call(mb, "OnDestroy");
+                        }
                         c.destroyed = true;
                         c.gameObject.components.Remove(c);
                     }

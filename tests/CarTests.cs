@@ -86,10 +86,13 @@ public class CarTests
         Play.Type("wait 0.05");
         Assert.Equal(1.5666f, car.GetComponent<AudioSource>().pitch, 3);
         Assert.NotEqual(wheel, player.WheelObjectBackLeft.transform.rotation);
-        Play.Type("tilt 0 0.05 0", $"send {car.name} UseAccelerometerControl");
+        Play.Type("tilt 0 0.25 0", "wait 0.05");
         Assert.Equal(0, player.move);
-        Play.Type("tilt 0 0.25 0", $"send {car.name} UseAccelerometerControl");
+        Play.Type("click Pause", "click Settings", "click SteeringAccelerometer", "click BackSettings", "click Resume", "wait 0.05");
         Assert.Equal(-1, player.move);
+        Assert.Equal(600 / 1.7f / 3, player.FrontLeftWheel.motorTorque, 2);
+        Play.Type("tilt 0 0.05 0", "wait 0.05");
+        Assert.Equal(600 / 1.7f, player.FrontLeftWheel.motorTorque, 2);
     }
 
     [Fact]

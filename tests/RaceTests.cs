@@ -55,14 +55,19 @@ public class RaceTests
     }
 
     [Fact]
-    public void PositionsFollowLapThenDistanceToTheNextCheckpoint()
+    public void PositionsFollowLapThenCheckpointThenDistanceToTheNextOne()
     {
         var game = Play.Race();
+        var car = game.GetCarObject().name;
         var checkpoint = game.CheckPoints[0].transform.position;
-        Play.Type($"move {game.GetCarObject().name} {checkpoint.x} 0 {checkpoint.z - 5}", "wait 1.8");
+        Play.Type($"move {car} {checkpoint.x} 0 {checkpoint.z - 5}", "wait 1.8");
         Assert.Equal("1/4", Play.Text("LabelPosition"));
-        Play.Type("trigger FinishLine AI_Plate_2", "wait 1.8");
+        Play.Type("trigger 1 AI_Car_1", $"trigger 2 {car}", "wait 1.8");
+        Assert.Equal("1/4", Play.Text("LabelPosition"));
+        Play.Type("trigger 3 AI_Car_1", "wait 1.8");
         Assert.Equal("2/4", Play.Text("LabelPosition"));
+        Play.Type("trigger FinishLine AI_Plate_2", "wait 1.8");
+        Assert.Equal("3/4", Play.Text("LabelPosition"));
         Assert.Equal("Peter", game.GetNameByPosition()[0]);
     }
 

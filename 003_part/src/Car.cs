@@ -2,7 +2,8 @@
  * The player car's sound hub. The inspector clips (engine running, background music, wrong-way
  * alert, button click) play on the car's AudioSources as GameScript reports the race's state.
  * Music follows the saved Sound preference and effects the Effect preference (a missing key is
- * on). GetDistance gives the straight distance from the car to a point, for the race positions.
+ * on). GetDistance gives the straight distance from the car to a point, for the race positions,
+ * and each checkpoint the car passes is reported to GameScript, as the computer cars report theirs.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -105,6 +106,12 @@ public class Car : MonoBehaviour
 	{
 		if (GetPreference("Effect") == 1)
 			clickSource.Play();
+	}
+
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "CheckPoint")
+			((GameScript)GameObject.Find("UIGameObject").GetComponent("GameScript")).AddCheckCount(gameObject, other.name);
 	}
 
 	public float GetDistance(Transform point)

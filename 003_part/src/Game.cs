@@ -260,6 +260,9 @@ public class PlayerCar_Script : MonoBehaviour
         audio.pitch=(float) ((double) Mathf.Abs((float) ((double) EngineRPM/ (double) MaxEngineRPM)) + (double) 1);
         if(!((double) audio.pitch<=(double) 2))
             audio.pitch=(float) 2;
+        // Control 1 steers by tilting the device.
+        if(GetPreference("Control")==1)
+            UseAccelerometerControl();
         // While a turn is active (move nonzero), drive speed drops to a third of normal.
         if ((double)move == 0)
         {

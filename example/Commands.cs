@@ -27,13 +27,15 @@ public static class Commands
                 case "drag": Drag(Find(a[1]), a[2]); break;
                 case "slide": Slide(Find(a[1]), F(a[2])); break;
                 case "trigger": case "stay": case "exit": Trigger(a[0], Find(a[1]), Find(a[2])); break;
+                case "collide": Collide(Find(a[1]), Find(a[2])); break;
                 case "move": Move(Find(a[1]), a.Skip(2).Select(F).ToArray()); break;
                 case "gui": Host.GuiClick = new Vector2(F(a[1]), F(a[2])); Host.Step(); break;
                 case "tilt": Input.acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3])); break;
                 case "axis": Input.axes["Horizontal"] = F(a[1]); break;
                 case "send": Send(Find(a[1]), a[2], a.Length > 3 ? string.Join(" ", a.Skip(3)) : null); break;
-                case "add": Find(a[1]).AddComponent(ComponentType(a[2])); break;
-                case "set": Set(Find(a[1]), a[2], a[3], string.Join(" ", a.Skip(4))); break;
+                // As in the editor, no frame passes: fields are set before the component starts.
+                case "add": Find(a[1]).AddComponent(ComponentType(a[2])); return;
+                case "set": Set(Find(a[1]), a[2], a[3], string.Join(" ", a.Skip(4))); return;
                 case "show": Show(); break;
                 case "prefs": foreach (var p in PlayerPrefs.All.OrderBy(p => p.Key)) Console.WriteLine($"  {p.Key} = {p.Value}"); break;
                 default: Console.WriteLine($"unknown command: {a[0]}"); break;
@@ -102,6 +104,21 @@ public static class Commands
         other.SendMessage(message, go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>());
     }
 
+    /// <summary>The physics reports a collision: each side hears the other, their velocity difference and one contact facing it.</summary>
+    public static void Collide(GameObject go, GameObject other)
+    {
+        foreach (var (self, them) in new[] { (go, other), (other, go) })
+            self.SendMessage("OnCollisionEnter", new Collision
+            {
+                gameObject = them,
+                relativeVelocity = Velocity(self) - Velocity(them),
+                contacts = new[] { new ContactPoint { normal = (self.transform.position - them.transform.position).normalized,
+                    thisCollider = self.GetComponent<Collider>() ?? self.AddComponent<BoxCollider>() } },
+            });
+    }
+
+    static Vector3 Velocity(GameObject go) => go.GetComponent<Rigidbody>()?.velocity ?? Vector3.zero;
+
     public static void Move(GameObject go, float[] v)
     {
         go.transform.position = new Vector3(v[0], v[1], v[2]);
@@ -114,7 +131,7 @@ public static class Commands
         if (arg == null) go.SendMessage(method); else go.SendMessage(method, arg);
     }
 
-    /// <summary>What the editor does: sets an inspector field to a number, text, flag or object name.</summary>
+    /// <summary>What the editor does: sets an inspector field to a number, text, flag, object name or the blank art or clip of that name.</summary>
     public static void Set(GameObject go, string component, string field, string value)
     {
         var c = go.GetComponent(component) ?? go.GetComponent(ComponentType(component)) ?? throw new ArgumentException($"no {component} on {go.name}");
@@ -124,6 +141,9 @@ public static class Commands
         object v = f.FieldType == typeof(string) ? value
             : f.FieldType == typeof(Vector3) ? new Vector3(F(xyz[0]), F(xyz[1]), F(xyz[2]))
             : f.FieldType == typeof(GameObject) ? Find(value)
+            : typeof(Texture).IsAssignableFrom(f.FieldType) ? Scenes.Art(value)
+            : f.FieldType == typeof(Material) ? new Material { name = value }
+            : f.FieldType == typeof(AudioClip) ? Scenes.Clip(value)
             : typeof(Component).IsAssignableFrom(f.FieldType) ? Find(value).GetComponent(f.FieldType)
             : Convert.ChangeType(value, f.FieldType, CultureInfo.InvariantCulture);
         f.SetValue(c, v);
@@ -131,7 +151,8 @@ public static class Commands
 
     /// <summary>
     /// Prints the scene as a player would see it, a line for each open panel: its texts, sprites,
-    /// textures and faded widgets, and its clickable objects (marked *); then what OnGUI drew.
+    /// textures and faded widgets, and its clickable objects (marked *); then the cars, the main camera,
+    /// the sounds playing and what OnGUI drew.
     /// </summary>
     public static void Show()
     {
@@ -148,7 +169,7 @@ public static class Commands
                 line.Add(go.name + (panel.alpha < 1 ? $"(alpha {panel.alpha:F2})" : "") + ":");
                 continue;
             }
-            var alpha = go.GetComponent<UIWidget>()?.alpha ?? panel?.alpha ?? 1;
+            var alpha = (go.GetComponent<UIWidget>()?.alpha ?? 1) * (panel?.alpha ?? 1);
             var faded = alpha < 1 ? $"(alpha {alpha:F2})" : "";
             if (go.GetComponent<UILabel>() is UILabel l) line.Add($"{go.name}{faded} \"{l.text}\"" + (l.color.Equals(Color.white) ? "" : $"({l.color})"));
             else if (go.GetComponent<UISprite>() is UISprite s) line.Add($"{go.name}{faded}={s.spriteName}");
@@ -163,6 +184,10 @@ public static class Commands
                 (wheel == null ? "" : $" steer {wheel.steerAngle:F1} torque {wheel.motorTorque:F0}") +
                 (car.GetComponent<AudioSource>() is AudioSource a ? $" engine {(a.isPlaying ? "on" : "off")} pitch {a.pitch:F2}" : ""));
         }
+        if (Camera.main is Camera camera)
+            Console.WriteLine($"  camera at {camera.transform.position} angles {camera.transform.eulerAngles} fov {camera.fieldOfView:F0}");
+        foreach (var sound in All().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.enabled && s.isPlaying))
+            Console.WriteLine($"  sound {sound.name} {sound.clip?.name} volume {sound.volume:F2}" + (sound.mute ? " muted" : ""));
         foreach (var drawn in Host.GuiDrawn) Console.WriteLine($"  gui {drawn}");
     }
 }

@@ -141,7 +141,7 @@ public static partial class Scenes
     }
 
     public static AudioClip Clip(string name) => new AudioClip { name = name };
-    static Texture2D Art(string name) => new Texture2D(256, 128) { name = name };
+    public static Texture2D Art(string name) => new Texture2D(256, 128) { name = name };
 
     /// <summary>Makes the object a prefab: kept inactive, copied by Instantiate.</summary>
     static GameObject Prefab(GameObject go)

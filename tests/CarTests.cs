@@ -56,8 +56,9 @@ public class CarTests
             var loop = Scenes.Make("Loop", null);
             Scenes.Make("W0", loop.transform).transform.position = new Vector3(10, 0, 0);
             Scenes.Make("W1", loop.transform).transform.position = new Vector3(20, 0, 0);
-            Scenes.Make("Computer", null, typeof(ComputerCar_Script)).GetComponent<ComputerCar_Script>().wayPointContainer = loop;
+            Scenes.Make("Computer", null);
         });
+        Play.Type("add Computer ComputerCar_Script", "set Computer ComputerCar_Script wayPointContainer Loop");
         Host.Run(0.5f);
         Assert.InRange(GameObject.Find("Computer").transform.position.x, 4, 6);
         Host.Run(0.6f);

@@ -47,11 +47,11 @@ public class ToolTests
     [Fact]
     public void WheelTestShowsWhetherTheWheelTouchesTheGround()
     {
-        var tool = Tool("WheelCollisionTest");
-        var ground = new Collision { gameObject = new GameObject("BottomSurface"), contacts = new ContactPoint[1] };
-        tool.SendMessage("OnCollisionEnter", ground);
-        Play.Type("wait 0.05");
+        var car = Play.Race().GetCarObject().name;
+        Play.Type($"add {car} WheelCollisionTest", $"collide {car} BottomSurface");
         Assert.Contains("label \"True\" at (200, 300, 100x50)", Host.GuiDrawn);
+        Play.Type($"collide {car} AI_Car_1");
+        Assert.Contains("label \"False\" at (200, 300, 100x50)", Host.GuiDrawn);
     }
 
     [Fact]
@@ -67,11 +67,11 @@ public class ToolTests
     public void EditorToolsSetTheLineTextureDrawWaypointsAndSelectionButtons()
     {
         var tool = Tool("Renderer");
-        Play.Type("add Tool CoinLine", "add Tool DrawWaypointGizmos_Script", "add Tool MultiplayerSelectionScript");
-        tool.GetComponent<CoinLine>().LineTexture = new Texture2D { name = "line" };
+        Play.Type("add Tool CoinLine", "set Tool CoinLine LineTexture line", "add Tool DrawWaypointGizmos_Script", "add Tool MultiplayerSelectionScript");
         Scenes.Make("Waypoint", tool.transform).transform.position = new Vector3(3, 0, 4);
         Play.Type("send Tool OnDrawGizmos", "wait 0.05");
         Assert.Equal("line", tool.GetComponent<Renderer>().material.mainTexture.name);
+        Assert.Equal("line", GUI.skin.box.normal.background.name);
         Assert.True(Play.Logged("Gizmo sphere at (3.0, 0.0, 4.0) r 1"));
         Assert.Contains("button \"Wifi\" at (960, 335, 100x50)", Host.GuiDrawn);
     }

@@ -63,15 +63,18 @@ public static class Commands
         typeof(MonoBehaviour).Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(Component).IsAssignableFrom(t))
         ?? throw new ArgumentException($"no component named {name}");
 
+    /// <summary>The object's collider; one without gets a box collider, as the physics needs one to report it.</summary>
+    static Collider ColliderOf(GameObject go) => go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>();
+
     public static void Click(GameObject go)
     {
-        UICamera.lastHit = new RaycastHit { collider = go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>() };
+        UICamera.lastHit = new RaycastHit { collider = ColliderOf(go) };
         go.SendMessage("OnClick");
     }
 
     public static void Press(GameObject go, bool down)
     {
-        UICamera.lastHit = new RaycastHit { collider = go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>() };
+        UICamera.lastHit = new RaycastHit { collider = ColliderOf(go) };
         go.SendMessage("OnPress", down);
     }
 
@@ -100,8 +103,8 @@ public static class Commands
     public static void Trigger(string kind, GameObject go, GameObject other)
     {
         var message = kind == "trigger" ? "OnTriggerEnter" : kind == "stay" ? "OnTriggerStay" : "OnTriggerExit";
-        go.SendMessage(message, other.GetComponent<Collider>() ?? other.AddComponent<BoxCollider>());
-        other.SendMessage(message, go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>());
+        go.SendMessage(message, ColliderOf(other));
+        other.SendMessage(message, ColliderOf(go));
     }
 
     /// <summary>The physics reports a collision: each side hears the other, their velocity difference and one contact facing it.</summary>
@@ -112,8 +115,7 @@ public static class Commands
             {
                 gameObject = them,
                 relativeVelocity = Velocity(self) - Velocity(them),
-                contacts = new[] { new ContactPoint { normal = (self.transform.position - them.transform.position).normalized,
-                    thisCollider = self.GetComponent<Collider>() ?? self.AddComponent<BoxCollider>() } },
+                contacts = new[] { new ContactPoint { normal = (self.transform.position - them.transform.position).normalized, thisCollider = ColliderOf(self) } },
             });
     }
 
@@ -160,7 +162,8 @@ public static class Commands
             (MoPubAndroid.Banner == null ? "none" : MoPubAndroid.BannerHidden ? "hidden" : "shown"));
         var line = new List<string>();
         void Flush() { if (line.Count > 1 || (line.Count == 1 && !line[0].EndsWith(":"))) Console.WriteLine("  " + string.Join(" ", line)); line.Clear(); }
-        foreach (var go in All().Where(g => g.activeInHierarchy))
+        var active = All().Where(g => g.activeInHierarchy).ToList();
+        foreach (var go in active)
         {
             var panel = go.GetComponent<UIPanel>();
             if (panel != null && go.name.StartsWith("Panel"))
@@ -177,7 +180,7 @@ public static class Commands
             if (go.GetComponent<UIButtonMessage>() != null || go.GetComponent<LanguageSelection>() != null) line.Add(go.name + faded + "*");
         }
         Flush();
-        foreach (var car in All().Where(g => g.activeInHierarchy && g.GetComponent<Rigidbody>() != null))
+        foreach (var car in active.Where(g => g.GetComponent<Rigidbody>() != null))
         {
             var wheel = car.GetComponentsInChildren(typeof(WheelCollider)).Cast<WheelCollider>().FirstOrDefault();
             Console.WriteLine($"  car {car.name} at {car.transform.position} yaw {car.transform.eulerAngles.y:F0} speed {car.GetComponent<Rigidbody>().velocity.magnitude:F1}" +
@@ -186,7 +189,7 @@ public static class Commands
         }
         if (Camera.main is Camera camera)
             Console.WriteLine($"  camera at {camera.transform.position} angles {camera.transform.eulerAngles} fov {camera.fieldOfView:F0}");
-        foreach (var sound in All().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.enabled && s.isPlaying))
+        foreach (var sound in active.SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.enabled && s.isPlaying))
             Console.WriteLine($"  sound {sound.name} {sound.clip?.name} volume {sound.volume:F2}" + (sound.mute ? " muted" : ""));
         foreach (var drawn in Host.GuiDrawn) Console.WriteLine($"  gui {drawn}");
     }

@@ -27,7 +27,7 @@ public static class Commands
                 case "drag": Drag(Find(a[1]), a[2]); break;
                 case "slide": Slide(Find(a[1]), F(a[2])); break;
                 case "trigger": case "stay": case "exit": Trigger(a[0], Find(a[1]), Find(a[2])); break;
-                case "collide": Collide(Find(a[1]), Find(a[2])); break;
+                case "collide": case "separate": Collide(a[0] == "collide" ? "OnCollisionEnter" : "OnCollisionExit", Find(a[1]), Find(a[2])); break;
                 case "move": Move(Find(a[1]), a.Skip(2).Select(F).ToArray()); break;
                 case "gui": Host.GuiClick = new Vector2(F(a[1]), F(a[2])); Host.Step(); break;
                 case "tilt": Input.acceleration = new Vector3(F(a[1]), F(a[2]), F(a[3])); break;
@@ -107,11 +107,11 @@ public static class Commands
         other.SendMessage(message, ColliderOf(go));
     }
 
-    /// <summary>The physics reports a collision: each side hears the other, their velocity difference and one contact facing it.</summary>
-    public static void Collide(GameObject go, GameObject other)
+    /// <summary>The physics reports a collision's start or end: each side hears the other, their velocity difference and one contact facing it.</summary>
+    public static void Collide(string message, GameObject go, GameObject other)
     {
         foreach (var (self, them) in new[] { (go, other), (other, go) })
-            self.SendMessage("OnCollisionEnter", new Collision
+            self.SendMessage(message, new Collision
             {
                 gameObject = them,
                 relativeVelocity = Velocity(self) - Velocity(them),
@@ -154,7 +154,7 @@ public static class Commands
     /// <summary>
     /// Prints the scene as a player would see it, a line for each open panel: its texts, sprites,
     /// textures and faded widgets, and its clickable objects (marked *); then the cars, the main camera,
-    /// the sounds playing and what OnGUI drew.
+    /// the renderers' materials, the lights and flares, the sounds playing and what OnGUI drew.
     /// </summary>
     public static void Show()
     {
@@ -189,6 +189,12 @@ public static class Commands
         }
         if (Camera.main is Camera camera)
             Console.WriteLine($"  camera at {camera.transform.position} angles {camera.transform.eulerAngles} fov {camera.fieldOfView:F0}");
+        foreach (var r in active.Select(g => g.GetComponent<Renderer>()).Where(r => r != null))
+            Console.WriteLine($"  renderer {r.name} " + string.Join(", ", r.materials.Select(m => $"{m?.color}" + (m?.mainTexture == null ? "" : $" [{m.mainTexture.name}]"))));
+        foreach (var light in active.Select(g => g.GetComponent<Light>()).Where(l => l != null))
+            Console.WriteLine($"  light {light.name} intensity {light.intensity:F2}");
+        foreach (var flare in active.Select(g => g.GetComponent<LensFlare>()).Where(f => f != null))
+            Console.WriteLine($"  flare {flare.name} brightness {flare.brightness:F2}");
         foreach (var sound in active.SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.enabled && s.isPlaying))
             Console.WriteLine($"  sound {sound.name} {sound.clip?.name} volume {sound.volume:F2}" + (sound.mute ? " muted" : ""));
         foreach (var drawn in Host.GuiDrawn) Console.WriteLine($"  gui {drawn}");

@@ -140,8 +140,6 @@ public static partial class Scenes
     static void AICar(int i, GameObject[] loops)
     {
         var car = Make($"AI_Car_{i + 1}", null, typeof(Rigidbody), typeof(AudioSource), typeof(AICar_Script));
-        car.transform.position = OnLoop(0) + new Vector3(-6 + 4 * i, 0, -8);
-        car.transform.eulerAngles = new Vector3(0, YawOnLoop(0), 0);
         Make($"AI_Car_{i + 1}_Body", car.transform, typeof(Renderer), typeof(CarTextureScript));
         var plate = Make($"AI_Plate_{i + 1}", car.transform, typeof(BoxCollider), typeof(AI_CarPlate));
         plate.GetComponent<AI_CarPlate>().carBody = car;
@@ -153,6 +151,9 @@ public static partial class Scenes
         script.carId = i;
         script.speed = 1;
         Paint(car.transform.GetChild(0).gameObject);
+        // Placed once its parts are on it, so that they move with it.
+        car.transform.position = OnLoop(0) + new Vector3(-6 + 4 * i, 0, -8);
+        car.transform.eulerAngles = new Vector3(0, YawOnLoop(0), 0);
     }
 
     /// <summary>A track: finish line at the start of the loop, checkpoints 1..4 round it, the zones and the ground.</summary>

@@ -172,13 +172,25 @@ public class CarTests
     }
 
     [Fact]
+    public void AICarOnTheGroundReturnsToItsCheckpointUnlessItHasLeftTheGround()
+    {
+        Play.Race();
+        Play.Type("set AI_Car_1 Rigidbody velocity 0,0,10", "trigger 1 AI_Car_1", "move AI_Car_1 50 0 50",
+            "collide AI_Car_1 BottomSurface", "separate AI_Car_1 BottomSurface", "wait 2.5");
+        Assert.Equal(new Vector3(50, 0, 50), AI(1).transform.position);
+        Play.Type("collide AI_Car_1 BottomSurface", "wait 2.5");
+        Assert.Equal(GameObject.Find("1").transform.position, AI(1).transform.position);
+    }
+
+    [Fact]
     public void TexturesAndMusicFollowTheSavedChoices()
     {
         var game = Play.Race(("Color", 2), ("SelectedBackground", 4), ("SelectedCar", 0));
-        Assert.Equal(new Color(1, 0, 0), game.GetCarObject().transform.Find("CarBody").GetComponent<Renderer>().materials[0].color);
-        Assert.Equal("Ground4", GameObject.Find("BottomSurface").GetComponent<Renderer>().material.mainTexture.name);
+        var shown = Play.Shown();
+        Assert.Contains("renderer CarBody red\n", shown);
+        Assert.Contains("renderer BottomSurface RGBA(1.00, 1.00, 1.00, 1.00) [Ground4]", shown);
         game.GetCarObject().transform.Find("CarBody").GetComponent<CarTextureScript>().SetColor(5);
-        Assert.Equal(new Color(0.5f, 0, 0.5f), game.GetCarObject().transform.Find("CarBody").GetComponent<Renderer>().materials[0].color);
+        Assert.Contains("renderer CarBody RGBA(0.50, 0.00, 0.50, 1.00)", Play.Shown());
         Play.Fresh();
         PlayerPrefs.SetInt("Sound", 0);
         Host.LoadScene("LoadingScene");

@@ -167,13 +167,10 @@ public class HomeScreenTests
     public void ShowPrintsTheCameraTheMusicAndTheUnchosenSteeringFaded()
     {
         Play.Home(("Control", 1));
-        var shown = new System.IO.StringWriter();
-        var console = System.Console.Out;
-        System.Console.SetOut(shown);
-        try { Play.Type("wait 2", "click Help", "click Settings", "show"); }
-        finally { System.Console.SetOut(console); }
-        Assert.Contains("camera at (21.0, 7.0, 0.0) angles (24.0, 270.0, 0.0) fov 60", shown.ToString());
-        Assert.Contains("sound AudioListener menu music volume 0.80", shown.ToString());
-        Assert.Contains("SpriteSteeringJoystick(alpha 0.00)=", shown.ToString());
+        Play.Type("wait 2", "click Help", "click Settings");
+        var shown = Play.Shown();
+        Assert.Contains("camera at (21.0, 7.0, 0.0) angles (24.0, 270.0, 0.0) fov 60", shown);
+        Assert.Contains("sound AudioListener menu music volume 0.80", shown);
+        Assert.Contains("SpriteSteeringJoystick(alpha 0.00)=", shown);
     }
 }

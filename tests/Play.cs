@@ -65,6 +65,17 @@ public static class Play
     public static float Coins => PlayerPrefs.GetFloat("VartualAmount");
     public static bool Logged(string line) => Log.Contains(line);
 
+    /// <summary>What `show` prints.</summary>
+    public static string Shown()
+    {
+        var shown = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(shown);
+        try { Type("show"); }
+        finally { System.Console.SetOut(console); }
+        return shown.ToString();
+    }
+
     /// <summary>A private field's value, read as the inspector's debug view would.</summary>
     public static T Private<T>(object script, string field) =>
         (T)script.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(script);

@@ -25,13 +25,19 @@ public class ToolTests
     }
 
     [Fact]
-    public void FlareKeepsItsBrightnessWhenNothingBlocksTheView()
+    public void FlareGoesOutOnlyWhileAColliderStandsBetweenItAndTheCamera()
     {
         var tool = Tool("LensFlare");
         tool.GetComponent<LensFlare>().brightness = 0.7f;
-        Play.Type("add Tool FlareFade", "move Tool 0 0 10", "wait 0.1");
+        Scenes.Make("Wall", null, typeof(BoxCollider));
+        // The flare's own collider holds the ray's start; the wall behind it is not in the way.
+        Play.Type("add Tool BoxCollider", "add Tool FlareFade", "move Tool 0 0 10", "move Wall 0 0 11", "wait 0.1");
         Assert.Equal(0.7f, tool.GetComponent<LensFlare>().brightness);
         Assert.Equal(0, tool.layer);
+        Play.Type("move Wall 0 0.4 5", "wait 0.1");
+        Assert.Equal(0, tool.GetComponent<LensFlare>().brightness);
+        Play.Type("move Wall 0 0.6 5", "wait 0.1");
+        Assert.Equal(0.7f, tool.GetComponent<LensFlare>().brightness);
     }
 
     [Fact]

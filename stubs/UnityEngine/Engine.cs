@@ -147,10 +147,18 @@ namespace UnityEngine
 
     public struct RaycastHit { public Collider collider; }
 
-    /// <summary>No physics simulation: a ray hits nothing.</summary>
+    /// <summary>
+    /// No physics simulation. Colliders have no size: a ray hits an active collider that it passes
+    /// within half a unit of, leaving out those that hold its start.
+    /// </summary>
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) => false;
+        public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
+        {
+            var d = direction.normalized;
+            return Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Select(c => c.transform.position)
+                .Any(p => Vector3.Distance(p, origin) > 0.5f && Vector3.Distance(p, origin + d * Mathf.Clamp(Vector3.Dot(p - origin, d), 0, distance)) <= 0.5f);
+        }
     }
 
     public static class Gizmos

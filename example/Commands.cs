@@ -190,7 +190,7 @@ public static class Commands
         if (Camera.main is Camera camera)
             Console.WriteLine($"  camera at {camera.transform.position} angles {camera.transform.eulerAngles} fov {camera.fieldOfView:F0}");
         foreach (var r in active.Select(g => g.GetComponent<Renderer>()).Where(r => r != null))
-            Console.WriteLine($"  renderer {r.name} " + string.Join(", ", r.materials.Select(m => $"{m?.color}" + (m?.mainTexture == null ? "" : $" [{m.mainTexture.name}]"))));
+            Console.WriteLine($"  renderer {r.name} " + string.Join(", ", r.materials.Select(m => $"{m.color}" + (m.mainTexture == null ? "" : $" [{m.mainTexture.name}]"))));
         foreach (var light in active.Select(g => g.GetComponent<Light>()).Where(l => l != null))
             Console.WriteLine($"  light {light.name} intensity {light.intensity:F2}");
         foreach (var flare in active.Select(g => g.GetComponent<LensFlare>()).Where(f => f != null))

@@ -92,6 +92,9 @@ public class HomeScreenTests
     public void LockedTrackIsBoughtThenTrackAndLocationAreSaved()
     {
         Play.Home(("isTrack2Locked", 1), ("VartualAmount", 2500f));
+        var ui = Play.Object("UIGameObject");
+        ui.SetActive(false);
+        ui.SetActive(true);
         Play.Type("click CustomRace", "click CarSelect");
         Assert.Equal("TrackBuy", Play.Object("TrackGrid").transform.GetChild(1).GetComponent<UIButtonMessage>().functionName);
         Play.Type("drag TrackGrid 1");

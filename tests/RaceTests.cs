@@ -14,6 +14,7 @@ public class RaceTests
         Assert.Equal("LoadingScene2", Host.Scene);
         Host.Run(0.2f);
         Assert.Equal("GameScene", Host.Scene);
+        Assert.Equal(1f, Play.Object("UIGameObject").GetComponent<UIGameScript>().sliderSensitivity.value);
     }
 
     [Fact]
@@ -114,6 +115,8 @@ public class RaceTests
     {
         Play.Race(("Effect", 1));
         var game = Play.Object("UIGameObject").GetComponent<GameScript>();
+        Play.Object("UIGameObject").GetComponent<UIGameScript>().PlayButtonClickClip();
+        Assert.True(Play.Object("UIGameObject").GetComponent<AudioSource>().isPlaying);
         Play.Type("click Pause", "wait 2");
         Assert.Equal(0, Time.timeScale);
         Assert.False(game.GetCarObject().GetComponent<AudioSource>().isPlaying);

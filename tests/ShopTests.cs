@@ -50,8 +50,12 @@ public class ShopTests
         Assert.Equal(800, Play.Coins);
         Assert.DoesNotContain(Commands.All(), g => g.name == "VideoAds" && g.activeSelf);
         Assert.Equal("$800", Commands.All().Single(g => g.name == "LabelCarCoins").GetComponent<UILabel>().text);
-        Play.Object("UIGameObject").GetComponent<ApplifierVideo>().ApplifierImpactVideoCompleted("other", false);
+        var video = Play.Object("UIGameObject").GetComponent<ApplifierVideo>();
+        video.ApplifierImpactVideoCompleted("other", false);
+        video.ApplifierImpactVideoCompleted("main_menu", true);
         Assert.Equal(800, Play.Coins);
+        Play.Type("send UIGameObject ApplifierImpactCampaignsAvailable");
+        Assert.True(Play.Open("VideoAds"));
     }
 
     [Fact]
@@ -60,6 +64,7 @@ public class ShopTests
         Play.Home(("IsAdsRemoved", 1));
         Assert.False(Commands.All().Single(g => g.name == "AdRemoval").activeSelf);
         Assert.False(Commands.All().Single(g => g.name == "SpriteAdRemoval").activeSelf);
+        Assert.True(Play.Logged("Authenticate Player To GooglePlayGames Success: False"));
         Play.Type("click LeaderBoard");
         Assert.True(Play.Logged("Social: leaderboard shown"));
         Assert.Empty(Host.Errors);

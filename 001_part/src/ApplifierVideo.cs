@@ -47,6 +47,8 @@ public class ApplifierVideo : MonoBehaviour {
 	{
 		Debug.Log("IMPACT: CAMPAIGNS READY!");
 		_campaignsAvailable=true;
+		buttonVideoAdsHome.gameObject.SetActive(true);
+		buttonVideoAdsInApp.gameObject.SetActive(true);
 	}
 
 	public void ApplifierImpactCampaignsFetchFailed()
@@ -68,7 +70,7 @@ public class ApplifierVideo : MonoBehaviour {
 	{
 		Debug.Log("IMPACT: VIDEO COMPLETE : "+rewardItemKey+ " - "+skipped);
 
-		if(rewardItemKey == itemKey)
+		if(rewardItemKey == itemKey && !skipped)
 		{
 			VideoAdButton = true;
 			AddCoinsInAccount();

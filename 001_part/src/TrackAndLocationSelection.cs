@@ -35,6 +35,7 @@ public class TrackAndLocationSelection : MonoBehaviour
 
 	void OnEnable()
 	{
+		panelDragCentre.onDragFinished += DragFinished;
 		CarSelection.SelectedCarColorListner += SelectedCarColor;
 		LanguageSelection.onLanguageChangeEvent += TrackLockedImagesLocalization;
 		LanguageSelection.onLanguageChangeEvent += LocationImagesLocalization;
@@ -69,7 +70,6 @@ public class TrackAndLocationSelection : MonoBehaviour
 		LocationImagesLocalization();
 
 		panelTrack.gameObject.SetActive(true);	// Dont remove this
-		panelDragCentre.onDragFinished += DragFinished;
 		panelTrack.gameObject.SetActive(false);
 
 		labelCoins.text = "$" + string.Format("{0:n0}", GetVartualCurrencyAmount());

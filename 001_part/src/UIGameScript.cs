@@ -119,6 +119,7 @@ public class UIGameScript:MonoBehaviour
 		}
 		
 		GooglePlayScript=Camera.main.GetComponent<GooglePlay>();
+		buttonClickAudioSource=gameObject.GetComponent<AudioSource>();
 		
 		panelPause.gameObject.SetActive(false);
 		panelResult.gameObject.SetActive(false);
@@ -489,7 +490,7 @@ public class UIGameScript:MonoBehaviour
 	
 	void BrakeRelease()
 	{
-		spriteBrake.transform.localPosition=new Vector3(spriteBrake.transform.localPosition.x,spriteBrake.transform.localPosition.y+buttonPositionChange,spriteAccelarate.transform.localPosition.z);
+		spriteBrake.transform.localPosition=new Vector3(spriteBrake.transform.localPosition.x,spriteBrake.transform.localPosition.y+buttonPositionChange,spriteBrake.transform.localPosition.z);
 	}
 
 	void EffectsOnOff()
@@ -803,7 +804,7 @@ public class UIGameScript:MonoBehaviour
 	{
 		if(!PlayerPrefs.HasKey(key))
 		{
-			SetPreference(key,1);
+			SetPreference(key,1.0f);
 		}
 		
 		return PlayerPrefs.GetFloat(key);

@@ -193,6 +193,11 @@ public class UIHomeScreen : MonoBehaviour
 		mainCamera = Camera.main;
 		mainCamera.fieldOfView = 60 ;
 		GooglePlayScript = Camera.main.GetComponent<GooglePlay> (); 
+		GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true; 
+		GooglePlayGames.PlayGamesPlatform.Activate ();
+		Social.localUser.Authenticate ((bool success) => {
+			Debug.Log ("Authenticate Player To GooglePlayGames Success: " + success);
+			});
 		if (showAds) {
 			//Mope
 			if (screenSize < 5.0f) {
@@ -201,11 +206,6 @@ public class UIHomeScreen : MonoBehaviour
 				MoPubAndroid.createBanner (_bannerAdUnitIdTablet, MoPubAdPlacement.BottomCenter);
 			}
 			MoPubAndroid.hideBanner (false);
-			GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true; 
-			GooglePlayGames.PlayGamesPlatform.Activate ();
-			Social.localUser.Authenticate ((bool success) => {
-				Debug.Log ("Authenticate Player To GooglePlayGames Success: " + success);
-				});
 			FlurryAndChartBoost.showInterstitialChartBoost ("Home");
 		}
 		panelCommon.gameObject.SetActive (false);

@@ -22,6 +22,10 @@ public class CarTests
         Play.Type("wait 0.1");
         Assert.InRange(ai.GetComponent<AudioSource>().pitch, 1.01f, 2f);
         Assert.Equal(4, ai.CurrentGear);
+        var idle = AI(2);
+        idle.GearRatio[idle.CurrentGear] = 0;
+        Play.Type("wait 0.1");
+        Assert.True(float.IsFinite(idle.FrontLeftWheel.motorTorque));
     }
 
     [Fact]
@@ -140,6 +144,7 @@ public class CarTests
     {
         Play.Race(("SelectedTrack", 0));
         var arrow = Commands.All().Single(g => g.name == "SpriteLeftRight").GetComponent<UISprite>();
+        Scenes.Make("RightTurn", null, typeof(BoxCollider), typeof(ShowDirection));
         Play.Type("trigger LeftTurn Plate", "wait 0.05");
         Assert.Equal(("direction_left", 1f), (arrow.spriteName, arrow.alpha));
         Play.Type("exit LeftTurn Plate", "wait 0.05");

@@ -61,6 +61,9 @@ public class RaceTests
         var game = Play.Race();
         var car = game.GetCarObject().name;
         var checkpoint = game.CheckPoints[0].transform.position;
+        Play.Type("set UIGameObject GameScript LowBandWith banner", "set UIGameObject GameScript LowBandWidthDropDownSpeed -200",
+            "send UIGameObject LowBandWidthRemoveBanner", "wait 10.1");
+        Assert.False(game.isRemovingBanner);
         Play.Type($"move {car} {checkpoint.x} 0 {checkpoint.z - 5}", "wait 1.8");
         Assert.Equal("1/4", Play.Text("LabelPosition"));
         Play.Type("trigger 1 AI_Car_1", $"trigger 2 {car}", "wait 1.8");
@@ -78,14 +81,17 @@ public class RaceTests
         var game = Play.Race(("VartualAmount", 100f), ("Effect", 1));
         Social.Reported.Clear();
         Assert.False(game.isNitroActive);
-        Play.Type("wait 10", "trigger FinishLine Plate");
+        Play.Type("wait 10");
+        var clock = Play.Private<float>(Play.Object("FinishLine").GetComponent<FinishLineScript>(), "timeSpend");
+        Assert.Equal(((int)(clock * 10 % 10)).ToString(" 00"), Play.Text("LabelTimeFraction"));
+        Play.Type("trigger FinishLine Plate");
         Assert.Equal("2/3", Play.Text("LabelLap"));
         Assert.True(game.isNitroActive);
         Play.Type("wait 10", "trigger FinishLine Plate");
         Play.Type("trigger FinishLine AI_Plate_1", "trigger FinishLine AI_Plate_1", "trigger FinishLine AI_Plate_1");
         Assert.True(game.aiCarReceOver[0]);
         Assert.True(game.GetCarObject().GetComponent<AudioSource>().isPlaying);
-        Play.Type("wait 10", "trigger FinishLine Plate");
+        Play.Type("wait 10", "trigger FinishLine Plate", "trigger FinishLine Plate", "trigger FinishLine Plate", "trigger FinishLine Plate");
         Assert.False(game.GetCarObject().GetComponent<AudioSource>().isPlaying);
         Assert.Equal(600, Play.Coins);
         Assert.Equal("LEADERBOARD_ID_2", Social.Reported.Single().board);
@@ -108,6 +114,13 @@ public class RaceTests
         Play.Type("wait 1", "trigger FinishLine Plate");
         Assert.NotNull(GameObject.Find("Coin-0"));
         Assert.Equal(50, game.GetRaceCurrencyAmount());
+        first = GameObject.Find("Coin-1");
+        var twin = (GameObject)Object.Instantiate(first, first.transform.position, Quaternion.identity);
+        twin.name = "Coin-1";
+        Play.Type("wait 0.02");
+        Commands.Trigger("trigger", twin, Play.Object("CarBody"));
+        Play.Type("wait 0.02");
+        Assert.Same(first, GameObject.Find("Coin-1"));
     }
 
     [Fact]

@@ -44,10 +44,15 @@ public class ToolTests
     public void LerpMoveButtonSendsTheObjectTowardFifty()
     {
         var tool = Tool("LerpScript");
+        Play.Type("move Tool 10 3 7");
+        Assert.Equal((3f, 7f), (tool.transform.position.y, tool.transform.position.z));
+        Assert.InRange(tool.transform.position.x, 10, 11);
         Play.Type("gui 20 15", "wait 0.05");
         var lerp = tool.GetComponent<LerpScript>();
         Assert.Equal(50f, lerp.newPos.x);
         Assert.InRange(tool.transform.position.x, lerp.oldPos.x + 0.5f, 50);
+        Play.Type("wait 5");
+        Assert.InRange(tool.transform.position.x, 49, 50);
     }
 
     [Fact]

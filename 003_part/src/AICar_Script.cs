@@ -132,7 +132,7 @@ public class AICar_Script : MonoBehaviour
 			
 		if (CurrentGear > 5)
 			CurrentGear = 5;
-		if(!gameScript.aiCarReceOver[carId] && GearRatio[CurrentGear] != null){
+		if(!gameScript.aiCarReceOver[carId] && GearRatio[CurrentGear] != 0){
 			
 			
 			// Dividing by the gear ratio gives lower gears more torque.
@@ -202,7 +202,7 @@ public class AICar_Script : MonoBehaviour
 		// Upshift: this takes the first gear in array order whose ratio keeps front-left RPM below
 		// the maximum.
 		if (EngineRPM >= MaxEngineRPM) {
-				AppropriateGear = CurrentGear * 5;
+				AppropriateGear = CurrentGear;
 				
 				for(int i = 0; i < GearRatio.Length;i++) {
 						

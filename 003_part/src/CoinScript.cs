@@ -25,8 +25,7 @@ public class CoinScript : MonoBehaviour
         if (((UnityEngine.Object) other).name == "CarBody")
         {
             AddVartualCurrencyAmount();
-            GameObject.Destroy((Object)GameObject.Find(
-                ((Object)this).name));
+            GameObject.Destroy((Object)gameObject);
         }
     }
 

@@ -49,7 +49,7 @@ public class DownloadSpeedTest : MonoBehaviour
         {
             pingTime = pi.time;
         }
-        Bandwidth = 101 / EllapesTime;
+        Bandwidth = EllapesTime > 0 ? 101 / EllapesTime : 0;
     }
 
     public virtual void Update()
@@ -70,7 +70,7 @@ public class DownloadSpeedTest : MonoBehaviour
         WWW www = new WWW(url);
         yield return www;
 
-        EllapesTime = Time.time - startTime;
+        EllapesTime = www.error == null ? Time.time - startTime : 0;
         Invoke("SetOnce", 15);
     }
 

@@ -246,7 +246,7 @@ public class FinishLineScript : MonoBehaviour
         int secondPart = wholeSeconds % 60;
         float fractionPart = time * 10;
         fractionPart %= 10;
-        return String.Format("{0:00} : {1:00} : {2:00}", minutePart, secondPart, fractionPart);
+        return String.Format("{0:00} : {1:00} : {2:00}", minutePart, secondPart, (int) fractionPart);
     }
 
     public virtual void CurrentTime(float time)
@@ -255,9 +255,9 @@ public class FinishLineScript : MonoBehaviour
         int minutePart = wholeSeconds / 60;
         int secondPart = wholeSeconds % 60;
         float fractionPart = time * 10;
-        fractionPart %= 9;
+        fractionPart %= 10;
         string timeString = String.Format("{0:00} : {1:00} : {2:00}", minutePart, secondPart,
-            fractionPart);
+            (int) fractionPart);
         string[] parts = timeString.Split(
             new []{ ":"[0]});
         labelTimeMinute.text = parts[0];
@@ -377,7 +377,7 @@ public class FinishLineScript : MonoBehaviour
     {
         bool flag = true;
         if (!gameScript.IsReverseGear() && !gameScript.IsWrongWay() &&
-            !isWrongWayState)
+            !isWrongWayState && once)
         {
             if (fastestLapTime == 0)
             {

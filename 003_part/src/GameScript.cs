@@ -576,7 +576,7 @@ public virtual void SetGameAsActive()
 	}
 	
 public virtual void SetBannerRemoved(){
-	CancelInvoke();
+	CancelInvoke("SetBannerRemoved");
 	isRemovingBanner=false;
 	}
 
@@ -877,7 +877,7 @@ public virtual void SetResultScreen(int[] Ranks, string rank, float[] totalTimes
 			int seconds = intTime % 60;
 			float fraction = time * 10;
 			fraction = fraction % 10;
-			return string.Format ("{0:00} : {1:00} : {2:00}", minutes, seconds, fraction);
+			return string.Format ("{0:00} : {1:00} : {2:00}", minutes, seconds, (int)fraction);
 	 }
 	 
 	 
@@ -1063,7 +1063,7 @@ public virtual void GetWaypoints()
         
         for(int i=0;i<4;i++)
 		{
-			Coinoffset=cointXAxisOffset[UnityEngine.Random.Range(0,2)];
+			Coinoffset=cointXAxisOffset[UnityEngine.Random.Range(0,3)];
             wayPointIndex=wayPointsDistance*(i+1);
             randomIndex=UnityEngine.Random.Range(wayPointIndex-wayPointsDistance,wayPointIndex);
 			wayTransform=((UnityScript.Lang.Array)wayPoints)[randomIndex]as Transform;
@@ -1316,7 +1316,7 @@ public virtual float GetDistance (int i,GameObject nextCheckPoint)
 		{
 			Debug.Log("Error in DisTance"+e.Message);
 		}
-	return 0;
+	return float.PositiveInfinity;
 }
 
  public virtual GameObject NextCheckPoint (string checkPoint)

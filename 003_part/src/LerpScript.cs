@@ -33,7 +33,7 @@ public class LerpScript : MonoBehaviour
 	
 	public void LateUpdate()
 	{
-		transform.position = Vector3.Lerp(oldPos, newPos,Time.deltaTime * 1);
+		transform.position = Vector3.Lerp(transform.position, newPos,Time.deltaTime * 1);
 		
 		
 	}

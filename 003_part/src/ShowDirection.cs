@@ -1,8 +1,9 @@
 /*
  * Shows a turn arrow on the race HUD while an object named Plate is inside this trigger. The
  * trigger callbacks set a flag. Update then shows the shared SpriteLeftRight sprite with the left
- * or right arrow, chosen by whether this object is named LeftTurn or RightTurn, and hides it in
- * every other case.
+ * or right arrow, chosen by whether this object is named LeftTurn or RightTurn; the Plate leaving
+ * hides it, and so does Update while the Plate is inside a trigger of another name. Triggers the
+ * Plate is not in leave the arrow alone.
  */
 using System;
 using UnityEngine;
@@ -46,6 +47,7 @@ public class ShowDirection : MonoBehaviour
 		if (((UnityEngine.Object)other).name == "Plate")
 		{
 			isDirectionDisplayed = false;
+			((UIWidget)spriteLeftRight).alpha = 0f;
 		}
 	}
 
@@ -69,7 +71,7 @@ public class ShowDirection : MonoBehaviour
 			((UIWidget)spriteLeftRight).alpha = 1f;
 			spriteLeftRight.spriteName = RightDirectionString;
 		}
-		else
+		else if (isDirectionDisplayed)
 		{
 			((UIWidget)spriteLeftRight).alpha = 0f;
 		}

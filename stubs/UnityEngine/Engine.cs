@@ -244,6 +244,8 @@ namespace UnityEngine
                 : client.GetByteArrayAsync(url);
         }
         public bool isDone => fetch.IsCompleted;
+        /// <summary>Null once the download succeeded; why it failed otherwise.</summary>
+        public string error => fetch.IsFaulted ? fetch.Exception.GetBaseException().Message : null;
     }
 
     /// <summary>Pings the address in the background; time is the round trip in milliseconds, -1 when it failed.</summary>

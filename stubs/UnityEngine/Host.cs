@@ -23,6 +23,7 @@ namespace UnityEngine
         public void InvokeRepeating(string method, float time, float repeatRate) =>
             Host.invokes.Add(new Host.Invocation { owner = this, method = method, due = Time.time + time, repeat = repeatRate });
         public void CancelInvoke() => Host.invokes.RemoveAll(i => i.owner == this);
+        public void CancelInvoke(string method) => Host.invokes.RemoveAll(i => i.owner == this && i.method == method);
 
         public static void print(object message) => Debug.Log(message);
     }

@@ -182,7 +182,7 @@ public class AICar_Script : MonoBehaviour
 		// "0" means no checkpoint has been passed yet, so the car stays where it is.
 		if(checkPointTag == "0")
 		   return;
-		GameObject lastCheckPoint = GameObject.Find((string)checkPointTag);
+		GameObject lastCheckPoint = GameObject.Find(checkPointTag);
 		_transform.position = lastCheckPoint.transform.position;
 		_transform.rotation = Quaternion.LookRotation(lastCheckPoint.transform.forward);
 	}
@@ -212,7 +212,7 @@ public class AICar_Script : MonoBehaviour
 						}
 				}
 				
-				CurrentGear = AppropriateGear - 0;
+				CurrentGear = AppropriateGear;
 				
 		}
 		// Downshift: this takes the highest-index gear that keeps front-left RPM above the
@@ -229,7 +229,7 @@ public class AICar_Script : MonoBehaviour
 						}
 				}
 				
-				CurrentGear = AppropriateGear - 0;
+				CurrentGear = AppropriateGear;
 				 if (CurrentGear >= GearRatio.Length)
 					CurrentGear = (int)GearRatio[GearRatio.Length - 1];
 		}

@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class CarPlate : MonoBehaviour
@@ -35,15 +33,12 @@ public class CarPlate : MonoBehaviour
 
     public virtual void OnTriggerStay(Collider other)
     {
-        bool flag = true;
-        if (((UnityEngine.Object) other).name == "WrongWayTriggers")
+        if (other.name == "WrongWayTriggers")
         {
-            int angle = (int) Vector3.Angle(
-                ((Component) other).transform.forward,
-                _transform.forward);
+            int angle = (int) Vector3.Angle(other.transform.forward, _transform.forward);
             if (angle >= 90)
             {
-                if (gameScript.isGameOver == flag)
+                if (gameScript.isGameOver)
                 {
                     return;
                 }
@@ -60,26 +55,17 @@ public class CarPlate : MonoBehaviour
 
     public virtual void Start()
     {
-        gameScript = (GameScript)GameObject.Find(
-            "UIGameObject").GetComponent(
-            "GameScript");
-        panelRace = ((Component)GameObject.Find("Root2DRace").transform.FindChild(
-                "Camera").FindChild(
-                "PanelRace")).gameObject;
-        labelWrongWayGameObject = ((Component)panelRace.transform.FindChild(
-                "AnchorCentre").FindChild(
-                "LabelWrongWay")).gameObject;
-        labelWrongWay = (UILabel)((Component)panelRace.transform.FindChild(
-                "AnchorCentre").FindChild(
-                "LabelWrongWay")).GetComponent(
-                typeof(UILabel));
+        gameScript = (GameScript)GameObject.Find("UIGameObject").GetComponent("GameScript");
+        panelRace = GameObject.Find("Root2DRace").transform.FindChild("Camera").FindChild("PanelRace").gameObject;
+        labelWrongWayGameObject = panelRace.transform.FindChild("AnchorCentre").FindChild("LabelWrongWay").gameObject;
+        labelWrongWay = (UILabel)panelRace.transform.FindChild("AnchorCentre").FindChild("LabelWrongWay").GetComponent(typeof(UILabel));
         labelWrongWayGameObject.SetActive(false);
         firstFont = "FirstBoldFont";
         secondFont = "SecondBoldFont";
         if (Screen.width == 480)
         {
-            firstFont = RuntimeServices.op_Addition(firstFont, "_iPhone");
-            secondFont = RuntimeServices.op_Addition(secondFont, "_iPhone");
+            firstFont = firstFont + "_iPhone";
+            secondFont = secondFont + "_iPhone";
             bottom = 50;
         }
         font = firstFont;
@@ -88,8 +74,7 @@ public class CarPlate : MonoBehaviour
 
     public virtual void Blinking()
     {
-        bool flag = true;
-        if (isWrongWay == flag)
+        if (isWrongWay)
         {
             labelWrongWayGameObject.SetActive(true);
         }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -13,13 +12,12 @@ public class CarTextureScript : MonoBehaviour
 
     public virtual void Start()
     {
-        ((Renderer)((Component)this).renderer).materials[textureIndex].color = color[
-            GetPreference("Color")];
+        renderer.materials[textureIndex].color = color[GetPreference("Color")];
     }
 
     public virtual void SetColor(int index)
     {
-        ((Renderer)((Component)this).renderer).materials[textureIndex].color = color[index];
+        renderer.materials[textureIndex].color = color[index];
     }
 
     public virtual int GetPreference(string Key)

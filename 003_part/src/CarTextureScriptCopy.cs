@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -11,16 +10,13 @@ public class CarTextureScriptCopy : MonoBehaviour
 
     public virtual void Start()
     {
-        Debug.Log(RuntimeServices.op_Addition(
-            "Color Index: ",
-            GetPreference("Color")));
-        ((Renderer)((Component)this).renderer).material.mainTexture = textures[
-            GetPreference("Color")];
+        Debug.Log("Color Index: " + GetPreference("Color"));
+        renderer.material.mainTexture = textures[GetPreference("Color")];
     }
 
     public virtual void SetColor(int index)
     {
-        ((Renderer)((Component)this).renderer).material.mainTexture = textures[index];
+        renderer.material.mainTexture = textures[index];
     }
 
     public virtual int GetPreference(string Key)

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class CoinScript : MonoBehaviour
@@ -22,10 +21,10 @@ public class CoinScript : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        if (((UnityEngine.Object) other).name == "CarBody")
+        if (other.name == "CarBody")
         {
             AddVartualCurrencyAmount();
-            GameObject.Destroy((Object)gameObject);
+            GameObject.Destroy(gameObject);
         }
     }
 
@@ -36,9 +35,7 @@ public class CoinScript : MonoBehaviour
 
     public virtual void Start()
     {
-        gameScript = (GameScript)GameObject.Find(
-            "UIGameObject").GetComponent(
-            "GameScript");
+        gameScript = (GameScript)GameObject.Find("UIGameObject").GetComponent("GameScript");
         _transform.eulerAngles = new Vector3(90, 0, 0);
     }
 

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -32,9 +31,7 @@ public class FPS : MonoBehaviour
         ++frames;
         if (timeleft <= 0)
         {
-            fps = RuntimeServices.op_Addition(
-                string.Empty,
-                (accum / frames).ToString("f2"));
+            fps = string.Empty + (accum / frames).ToString("f2");
             timeleft = updateInterval;
             accum = 0;
             frames = 0;

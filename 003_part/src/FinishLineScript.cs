@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class FinishLineScript : MonoBehaviour
@@ -102,87 +100,20 @@ public class FinishLineScript : MonoBehaviour
 
     public virtual void Start()
     {
-        gameScript = (GameScript)GameObject.Find(
-            "UIGameObject").GetComponent(
-            "GameScript");
-        panelRace = ((Component)GameObject.Find("Root2DRace").transform.FindChild(
-                "Camera").FindChild(
-                "PanelRace")).gameObject;
-        labelLap = (UILabel)((Component)panelRace.transform.FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "LabelLap")).GetComponent(
-                typeof(UILabel));
-        labelLapGlowOuter = (UILabel)((Component)panelRace.transform.FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "LabelLapGlowOuter")).GetComponent(
-                typeof(UILabel));
-        labelLapGlowInner = (UILabel)((Component)panelRace.transform.FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "LabelLapGlowInner")).GetComponent(
-                typeof(UILabel));
-        labelTimeMinute = (UILabel)((Component)panelRace.transform.FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "PanelTime").FindChild(
-                "LabelTimeMinute")).GetComponent(
-                typeof(UILabel));
-        labelTimeSecond = (UILabel)((Component)panelRace.transform.FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "PanelTime").FindChild(
-                "LabelTimeSecond")).GetComponent(
-                typeof(UILabel));
-        labelTimeFraction = (UILabel)((Component)panelRace.transform.FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "PanelTime").FindChild(
-                "LabelTimeFraction")).GetComponent(
-                typeof(UILabel));
-        labelTimeMinuteGlowInner = (UILabel)((Component)panelRace.transform.
-                FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "PanelTime").FindChild(
-                "LabelTimeMinuteGlowInner")).GetComponent(
-                typeof(UILabel));
-        labelTimeSecondGlowInner = (UILabel)((Component)panelRace.transform.
-                FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "PanelTime").FindChild(
-                "LabelTimeSecondGlowInner")).GetComponent(
-                typeof(UILabel));
-        labelTimeFractionGlowInner = (UILabel)((Component)panelRace.transform.
-                FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "PanelTime").FindChild(
-                "LabelTimeFractionGlowInner")).GetComponent(
-                typeof(UILabel));
-        labelTimeMinuteGlowOuter = (UILabel)((Component)panelRace.transform.
-                FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "PanelTime").FindChild(
-                "LabelTimeMinuteGlowOuter")).GetComponent(
-                typeof(UILabel));
-        labelTimeSecondGlowOuter = (UILabel)((Component)panelRace.transform.
-                FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "PanelTime").FindChild(
-                "LabelTimeSecondGlowOuter")).GetComponent(
-                typeof(UILabel));
-        labelTimeFractionGlowOuter = (UILabel)((Component)panelRace.transform.
-                FindChild(
-                "AnchorTop").FindChild(
-                "PanelTop").FindChild(
-                "PanelTime").FindChild(
-                "LabelTimeFractionGlowOuter")).GetComponent(
-                typeof(UILabel));
+        gameScript = (GameScript)GameObject.Find("UIGameObject").GetComponent("GameScript");
+        panelRace = GameObject.Find("Root2DRace").transform.FindChild("Camera").FindChild("PanelRace").gameObject;
+        labelLap = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("LabelLap").GetComponent(typeof(UILabel));
+        labelLapGlowOuter = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("LabelLapGlowOuter").GetComponent(typeof(UILabel));
+        labelLapGlowInner = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("LabelLapGlowInner").GetComponent(typeof(UILabel));
+        labelTimeMinute = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("PanelTime").FindChild("LabelTimeMinute").GetComponent(typeof(UILabel));
+        labelTimeSecond = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("PanelTime").FindChild("LabelTimeSecond").GetComponent(typeof(UILabel));
+        labelTimeFraction = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("PanelTime").FindChild("LabelTimeFraction").GetComponent(typeof(UILabel));
+        labelTimeMinuteGlowInner = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("PanelTime").FindChild("LabelTimeMinuteGlowInner").GetComponent(typeof(UILabel));
+        labelTimeSecondGlowInner = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("PanelTime").FindChild("LabelTimeSecondGlowInner").GetComponent(typeof(UILabel));
+        labelTimeFractionGlowInner = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("PanelTime").FindChild("LabelTimeFractionGlowInner").GetComponent(typeof(UILabel));
+        labelTimeMinuteGlowOuter = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("PanelTime").FindChild("LabelTimeMinuteGlowOuter").GetComponent(typeof(UILabel));
+        labelTimeSecondGlowOuter = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("PanelTime").FindChild("LabelTimeSecondGlowOuter").GetComponent(typeof(UILabel));
+        labelTimeFractionGlowOuter = (UILabel)panelRace.transform.FindChild("AnchorTop").FindChild("PanelTop").FindChild("PanelTime").FindChild("LabelTimeFractionGlowOuter").GetComponent(typeof(UILabel));
         isWrongWayState = false;
         lapCounterArray = new int[3];
         lapCounterArray[0] = 0;
@@ -228,7 +159,7 @@ public class FinishLineScript : MonoBehaviour
                 10,
                 timeTextBackground.width / sizeFactor,
                 timeTextBackground.height / sizeFactor),
-            (Texture)timeTextBackground);
+            timeTextBackground);
         GUI.Label(
             new Rect(
                 Screen.width - (timeTextBackground.width / sizeFactor - 6 + left),
@@ -258,8 +189,7 @@ public class FinishLineScript : MonoBehaviour
         fractionPart %= 10;
         string timeString = String.Format("{0:00} : {1:00} : {2:00}", minutePart, secondPart,
             (int) fractionPart);
-        string[] parts = timeString.Split(
-            new []{ ":"[0]});
+        string[] parts = timeString.Split(':');
         labelTimeMinute.text = parts[0];
         labelTimeSecond.text = parts[1];
         labelTimeFraction.text = parts[2];
@@ -273,8 +203,7 @@ public class FinishLineScript : MonoBehaviour
 
     public virtual void Update()
     {
-        bool flag = true;
-        if (gameScript.isGameStarted == flag && !gameScript.isGameOver)
+        if (gameScript.isGameStarted && !gameScript.isGameOver)
         {
             if (startTime == 0)
             {
@@ -288,15 +217,9 @@ public class FinishLineScript : MonoBehaviour
             }
         }
         CurrentTime(timeSpend);
-        labelLap.text = RuntimeServices.op_Addition(
-            RuntimeServices.op_Addition(lapCount.ToString(), "/"),
-            totalLapCount.ToString());
-        labelLapGlowOuter.text = RuntimeServices.op_Addition(
-            RuntimeServices.op_Addition(lapCount.ToString(), "/"),
-            totalLapCount.ToString());
-        labelLapGlowInner.text = RuntimeServices.op_Addition(
-            RuntimeServices.op_Addition(lapCount.ToString(), "/"),
-            totalLapCount.ToString());
+        labelLap.text = lapCount.ToString() + "/" + totalLapCount.ToString();
+        labelLapGlowOuter.text = lapCount.ToString() + "/" + totalLapCount.ToString();
+        labelLapGlowInner.text = lapCount.ToString() + "/" + totalLapCount.ToString();
         if (isSendingEndRaceMsg)
         {
             SendEndRaceMsg();
@@ -310,9 +233,7 @@ public class FinishLineScript : MonoBehaviour
             GameCenterMultiplayerBinding.sendMessageToAllPeers(
                 "Multi",
                 "RaceEnd",
-                RuntimeServices.op_Addition(
-                    RuntimeServices.op_Addition(((Object)this).name, ","),
-                    totalTime[3].ToString()),
+                name + "," + totalTime[3].ToString(),
                 true);
             Constants.msgSent++;
         }
@@ -326,25 +247,20 @@ public class FinishLineScript : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        Debug.Log(RuntimeServices.op_Addition(
-            " Fnisih line triger",
-            ((Object)other).name));
-        if (((Object)other).name == "AI_Plate_1" || ((Object)other).name ==
-            "ServerCarPlate")
+        Debug.Log(" Fnisih line triger" + other.name);
+        if (other.name == "AI_Plate_1" || other.name == "ServerCarPlate")
         {
             HandleAICarFinishLine(0);
         }
-        if (((Object)other).name == "AI_Plate_2" || ((Object)other).name ==
-            "Client1CarPlate")
+        if (other.name == "AI_Plate_2" || other.name == "Client1CarPlate")
         {
             HandleAICarFinishLine(1);
         }
-        if (((Object)other).name == "AI_Plate_3" || ((Object)other).name ==
-            "Client2CarPlate")
+        if (other.name == "AI_Plate_3" || other.name == "Client2CarPlate")
         {
             HandleAICarFinishLine(2);
         }
-        if (((Object)other).name == "Plate")
+        if (other.name == "Plate")
         {
             HandleUserCarFinishLine();
         }
@@ -353,9 +269,7 @@ public class FinishLineScript : MonoBehaviour
     public virtual void HandleAICarFinishLine(int id)
     {
         lapCounterArray[id]++;
-        Debug.Log(RuntimeServices.op_Addition(
-            "HandleAICarFinishLine  = ",
-            id));
+        Debug.Log("HandleAICarFinishLine  = " + id);
         gameScript.SetLapCount(id, lapCounterArray[id]);
         if (multiPlayer == 0)
         {
@@ -375,7 +289,6 @@ public class FinishLineScript : MonoBehaviour
 
     public virtual void HandleUserCarFinishLine()
     {
-        bool flag = true;
         if (!gameScript.IsReverseGear() && !gameScript.IsWrongWay() &&
             !isWrongWayState && once)
         {
@@ -392,8 +305,7 @@ public class FinishLineScript : MonoBehaviour
             gameScript.SetLapCount(3, lapCount);
             lapCount++;
         }
-        if (gameScript.IsReverseGear() == flag || gameScript.IsWrongWay() == 
-            flag)
+        if (gameScript.IsReverseGear() || gameScript.IsWrongWay())
         {
             isWrongWayState = true;
         }
@@ -428,9 +340,7 @@ public class FinishLineScript : MonoBehaviour
                 {
                     Constants.ranks = Ranks;
                     Constants.totalTime = totalTime;
-                    Debug.Log(RuntimeServices.op_Addition(
-                        "finish rank",
-                        finishRank.ToString()));
+                    Debug.Log("finish rank" + finishRank.ToString());
                     Constants.fastestLap = FormatTime(fastestLapTime);
                 }
                 isSendingEndRaceMsg = true;

@@ -6,13 +6,9 @@
  * report that the game has started before Update does anything. Start also expects the NGUI race
  * panel hierarchy to exist, because it wires the turn buttons to this object.
  */
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
 using Array = UnityScript.Lang.Array;
 
 [Serializable]
@@ -37,18 +33,18 @@ public class CrashController : MonoBehaviour
     {
         // Collisions without contact points are ignored, because contacts[0] supplies the surface
         // normal below.
-        if (enabled && ((double) collInfo.contacts.Length > 0.0))
+        if (enabled && collInfo.contacts.Length > 0)
         {
             // Volume starts from impact speed, reaching full at 12.5 units per second: a relative
             // speed of 10 gives 0.8.
-            float num=Mathf.Clamp01((float) (collInfo.relativeVelocity.magnitude * 0.0800000011920929));
+            float volume = Mathf.Clamp01(collInfo.relativeVelocity.magnitude * 0.08f);
             // Head-on hits keep full weight, while glancing ones keep at least 0.3. At speed 10, a
             // head-on hit (dot 1) stays 0.8 and a sideways graze (dot 0) drops to 0.24.
-            num *= Mathf.Clamp01((float) (0.300000011920929 + Mathf.Abs(Vector3.Dot(collInfo.relativeVelocity.normalized, collInfo.contacts[0].normal))));
+            volume *= Mathf.Clamp01(0.3f + Mathf.Abs(Vector3.Dot(collInfo.relativeVelocity.normalized, collInfo.contacts[0].normal)));
             // Maps the 0..1 strength into 0.5..1, so even a faint touch is half volume: 0.8
             // becomes 0.9 and 0.24 becomes 0.62.
-            num = (float) ((double) num * 0.5 + 0.5);
-            StartCoroutine_Auto(sound.Crash(num));
+            volume = volume * 0.5f + 0.5f;
+            StartCoroutine_Auto(sound.Crash(volume));
         }
     }
 }
@@ -87,37 +83,19 @@ public class ComputerCar_Script : MonoBehaviour
     {
         // GetComponentsInChildren includes the container's own Transform, which is why the loop
         // below filters it out.
-        Array array = (Array) (System.Array) wayPointContainer.GetComponentsInChildren(typeof(Transform));
         waypoints = new Array();
-        IEnumerator enumerator=UnityRuntimeServices.GetEnumerator(array);
-        while(enumerator.MoveNext())
+        foreach (Transform child in wayPointContainer.GetComponentsInChildren(typeof(Transform)))
         {
-            object current=enumerator.Current;
-            Transform transform;
-            if(current is Transform)
-                transform=(Transform)current;
-            else
-                transform=(Transform)RuntimeServices.Coerce(
-                    current,typeof(Transform)
-                );
-            if(transform!=wayPointContainer.transform)
+            if(child!=wayPointContainer.transform)
             {
                 // Writing at index length appends, so waypoints keep the child search order.
-                waypoints[waypoints.length]=transform;
-                UnityRuntimeServices.Update(enumerator,transform);
-            };
+                waypoints[waypoints.length]=child;
+            }
         }
         // Needs at least one child under the container, since the first collected waypoint is read
         // unconditionally.
-        object obj2=waypoints[0];
-        Transform transform2;
-        if(obj2 is Transform)
-            transform2=(Transform)obj2;
-        else
-            transform2=(Transform)RuntimeServices.Coerce(obj2,typeof(Transform));
-        Transform end=transform2;
-        // This transform is the component's own, because the loop variable is out of scope here.
-        // The car therefore starts from where it stands and reaches the waypoint in one second.
+        Transform end=(Transform)waypoints[0];
+        // The car starts from where it stands and reaches the waypoint in one second.
         StartCoroutine_Auto(MoveObject(transform,transform.position,end.position,1f));
     }
 
@@ -132,11 +110,11 @@ public class ComputerCar_Script : MonoBehaviour
     public virtual IEnumerator MoveObject(Transform thisTransform, Vector3 startPos, Vector3 endPos, float time)
     {
         var i = 0f;
-        var rate = (1f / time);
-        while (i < 1.0)
+        var rate = 1f / time;
+        while (i < 1)
         {
-            i = (float)(i + (Time.deltaTime * rate));
-            thisTransform.position = Vector3.Lerp(startPos, endPos, (float)i);
+            i += Time.deltaTime * rate;
+            thisTransform.position = Vector3.Lerp(startPos, endPos, i);
             yield return null;
         }
     }
@@ -197,22 +175,14 @@ public class PlayerCar_Script : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        panelRace = (GameObject)((Component)((Transform)((Transform)
-                GameObject.Find("Root2DRace").transform.FindChild("Camera"))
-                .FindChild("PanelRace"))
-                .transform)
-                .gameObject;
-        componentsOfButton=((Transform)
-                ((Transform) panelRace.transform.FindChild("AnchorLeft"))
-                .FindChild("ButtonLeftTurn"))
+        panelRace = GameObject.Find("Root2DRace").transform.FindChild("Camera").FindChild("PanelRace").gameObject;
+        componentsOfButton=panelRace.transform.FindChild("AnchorLeft").FindChild("ButtonLeftTurn")
                 .GetComponents(typeof(UIButtonMessage));
         messageForPressed=componentsOfButton[0] as UIButtonMessage;
         messageForReleased=componentsOfButton[1] as UIButtonMessage;
         messageForPressed.target=gameObject;
         messageForReleased.target=gameObject;
-        componentsOfButton=((Transform)
-                ((Transform) panelRace.transform.FindChild("AnchorRight"))
-                .FindChild("ButtonRightTurn"))
+        componentsOfButton=panelRace.transform.FindChild("AnchorRight").FindChild("ButtonRightTurn")
                 .GetComponents(typeof(UIButtonMessage));
         messageForPressed=componentsOfButton[0] as UIButtonMessage;
         messageForReleased=componentsOfButton[1] as UIButtonMessage;
@@ -221,10 +191,9 @@ public class PlayerCar_Script : MonoBehaviour
         gameScript=(GameScript) GameObject.Find("UIGameObject")
                 .GetComponent("GameScript");
         // Moves the rigidbody's centre of mass to -1.5 on its local y axis.
-        var num=(float) -1.50;
-        var vector=rigidbody.centerOfMass;
-        vector.y=num;
-        rigidbody.centerOfMass=vector;
+        var centerOfMass=rigidbody.centerOfMass;
+        centerOfMass.y=-1.5f;
+        rigidbody.centerOfMass=centerOfMass;
         // Remembers the inspector speed, so turning can divide it and going straight can restore
         // it.
         normalSpeed=speed;
@@ -238,78 +207,68 @@ public class PlayerCar_Script : MonoBehaviour
     {
         if(!gameScript.isGameStarted)
             return;
-        UnityEngine.iPhoneTouch a;
-        UnityEngine.iPhoneTouch[] touches=iPhoneInput.touches;
+        iPhoneTouch[] touches=iPhoneInput.touches;
         // Any touch ending while a turn button was repeating clears the turn through moveForward.
-        for(Int32 i=0,length=touches.Length;i<length;i++)
+        for(int i=0;i<touches.Length;i++)
         {
-            a=touches[i];
-            if(a.phase==UnityEngine.iPhoneTouchPhase.Ended
-                    && isRepeatButtonClick==true)
+            if(touches[i].phase==iPhoneTouchPhase.Ended && isRepeatButtonClick)
                 moveForward();
-        };
+        }
         // Drag grows with speed: 50 units per second gives drag 0.2.
-        rigidbody.drag=((float) rigidbody.velocity.magnitude/ (float) 250);
+        rigidbody.drag=rigidbody.velocity.magnitude/250;
         // Engine RPM is the average front wheel RPM times the current gear ratio. ShiftGears only
         // ever picks gear 2 or 3, so GearRatio needs at least four entries.
-        EngineRPM=(float) ((double) ((double) ((double) (FrontLeftWheel.rpm + FrontRightWheel.rpm)/ (double) 2) *
-                (double) GearRatio[CurrentGear]));
+        EngineRPM=(FrontLeftWheel.rpm + FrontRightWheel.rpm)/2 * GearRatio[CurrentGear];
         ShiftGears();
         // Pitch rises from 1 with RPM and is capped at 2: 1500 RPM against a max of 3000 gives
         // 1.5.
-        audio.pitch=(float) ((double) Mathf.Abs((float) ((double) EngineRPM/ (double) MaxEngineRPM)) + (double) 1);
-        if(!((double) audio.pitch<=(double) 2))
-            audio.pitch=(float) 2;
+        audio.pitch=Mathf.Abs(EngineRPM/MaxEngineRPM) + 1;
+        if(!(audio.pitch<=2))
+            audio.pitch=2;
         // Control 1 steers by tilting the device.
         if(GetPreference("Control")==1)
             UseAccelerometerControl();
         // While a turn is active (move nonzero), drive speed drops to a third of normal.
-        if ((double)move == 0)
+        if (move == 0)
         {
           speed=normalSpeed;
         } else
         {
-          speed=(float) ((double) normalSpeed/ (double) 3);
-        };
-        {
-          // Torque is divided by the gear ratio: 600 torque at ratio 2 and speed 1 gives 300 per
-          // front wheel.
-          FrontLeftWheel.motorTorque=(float) ((double) ((double) EngineTorque/ (double) GearRatio[CurrentGear]) *
-                (double) speed);
-          FrontRightWheel.motorTorque=(float) ((double) ((double) EngineTorque/ (double) GearRatio[CurrentGear]) *
-                (double) speed);
-          // The horizontal axis steers up to 10 degrees either way.
-          FrontLeftWheel.steerAngle=(float) ((double) 10*
-                (double) Input.GetAxis("Horizontal"));
-          FrontRightWheel.steerAngle=(float) ((double) 10*
-                (double) Input.GetAxis("Horizontal"));
-          rotateWheels();
-          onCarRotation();
+          speed=normalSpeed/3;
         }
+        // Torque is divided by the gear ratio: 600 torque at ratio 2 and speed 1 gives 300 per
+        // front wheel.
+        FrontLeftWheel.motorTorque=EngineTorque/GearRatio[CurrentGear] * speed;
+        FrontRightWheel.motorTorque=EngineTorque/GearRatio[CurrentGear] * speed;
+        // The horizontal axis steers up to 10 degrees either way.
+        FrontLeftWheel.steerAngle=10*Input.GetAxis("Horizontal");
+        FrontRightWheel.steerAngle=10*Input.GetAxis("Horizontal");
+        rotateWheels();
+        onCarRotation();
     }
 
     public virtual void UseAccelerometerControl()
     {
-        var num=Input.acceleration.y;
+        var tilt=Input.acceleration.y;
         // Tilt inside ±0.1 is a dead zone. Outside it, move is -4 times the tilt, so a tilt of
         // 0.25 gives -1.
-        if((double) num>0.100000001490116 || !((double) num>=(-0.100000001490116)))
+        if(tilt>0.1f || !(tilt>=-0.1f))
         {
-          move=(float) ((double) -4*(double) num);
+          move=-4*tilt;
         } else
         {
-          move=(float) 0;
-        };
+          move=0;
+        }
         debugText=move.ToString();
-        if ((double)move != 0)
+        if (move != 0)
         {
           // Turns the body by tilt times rotateSpeed each call, while a level device ends the
           // turn.
-          transform.Rotate(new Vector3(0, ((float) num*(float) rotateSpeed), 0));
+          transform.Rotate(new Vector3(0, tilt*rotateSpeed, 0));
         } else
         {
           moveForward();
-        };
+        }
     }
 
     public virtual void onCarRotation()
@@ -320,24 +279,23 @@ public class PlayerCar_Script : MonoBehaviour
     {
         // Spins each wheel model about its local z axis by -2×RPM degrees per frame, so the spin
         // rate depends on frame rate.
-        WheelObjectFrontLeft.transform.Rotate(new Vector3(0, 0, (float) -2*(float) EngineRPM));
-        WheelObjectFrontRight.transform.Rotate(new Vector3(0, 0, (float) -2*(float) EngineRPM));
-        WheelObjectBackLeft.transform.Rotate(new Vector3(0, 0, (float) -2*(float) EngineRPM));
-        WheelObjectBackRight.transform.Rotate(new Vector3(0, 0, (float) -2*(float) EngineRPM));
+        WheelObjectFrontLeft.transform.Rotate(new Vector3(0, 0, -2*EngineRPM));
+        WheelObjectFrontRight.transform.Rotate(new Vector3(0, 0, -2*EngineRPM));
+        WheelObjectBackLeft.transform.Rotate(new Vector3(0, 0, -2*EngineRPM));
+        WheelObjectBackRight.transform.Rotate(new Vector3(0, 0, -2*EngineRPM));
     }
 
     public virtual void ShiftGears()
     {
-        var flag=true;
         // Nitro selects gear 3 and normal driving gear 2.
-        if (isNitro == flag)
+        if (isNitro)
         {
           CurrentGear=3;
         }
         else
         {
           CurrentGear=2;
-        };
+        }
     }
 
     public virtual void restartCar()
@@ -356,8 +314,7 @@ public class PlayerCar_Script : MonoBehaviour
     {
         // Each call turns the body by rotateSpeed degrees and marks the turn as held, which cuts
         // speed to a third.
-        transform.Rotate(new Vector3(0, (float) -1*
-                (float) rotateSpeed, 0));
+        transform.Rotate(new Vector3(0, -rotateSpeed, 0));
         move=-1;
         isRepeatButtonClick=true;
     }
@@ -371,10 +328,10 @@ public class PlayerCar_Script : MonoBehaviour
 
     public virtual void OnCollisionEnter(Collision collision)
     {
-        if ((double)collision.contacts.Length <= 0.0)
+        if (collision.contacts.Length <= 0)
             return;
         ContactPoint contactPoint=collision.contacts[0];
-        var name=((UnityEngine.Object)contactPoint.thisCollider).name;
+        var name=contactPoint.thisCollider.name;
     }
 
     public virtual void startNitro()
@@ -386,7 +343,7 @@ public class PlayerCar_Script : MonoBehaviour
     }
 
     public virtual void stopNitro() => isNitro=false;
-    public virtual Int32 GetPreference(string key)
+    public virtual int GetPreference(string key)
     {
         // A missing key is stored as 1 first, so it reads back as 1.
         if(!PlayerPrefs.HasKey(key))
@@ -394,7 +351,8 @@ public class PlayerCar_Script : MonoBehaviour
         return PlayerPrefs.GetInt(key);
     }
 
-    public virtual void SetPreference(string key, Int32 v) => PlayerPrefs.SetInt(key,v);}
+    public virtual void SetPreference(string key, int v) => PlayerPrefs.SetInt(key,v);
+}
 
 [Serializable]
 public class WheelAlignment_Script : MonoBehaviour

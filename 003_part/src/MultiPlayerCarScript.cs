@@ -14,7 +14,7 @@ public class MultiPlayerCarScript : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		_transform = ((Component)this).transform;
+		_transform = transform;
 	}
 
 	public virtual void Start()
@@ -29,11 +29,11 @@ public class MultiPlayerCarScript : MonoBehaviour
 	public virtual float GetDistance(Transform cPoint)
 	{
 		// Returns 0 while _transform is null, for example before Awake has run.
-		if ((UnityEngine.Object)_transform == (UnityEngine.Object)null)
+		if (_transform == null)
 		{
 			return 0f;
 		}
-		return Vector3.Distance(((Component)cPoint).transform.position, _transform.position);
+		return Vector3.Distance(cPoint.position, _transform.position);
 	}
 
 	public virtual void Main()

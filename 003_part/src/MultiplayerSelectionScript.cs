@@ -14,10 +14,10 @@ public class MultiplayerSelectionScript : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		if (GUI.Button(new Rect((float)checked(2 * (Screen.width / 4)), (float)checked((Screen.height - 50) / 2), 100f, 50f), "Bluetooth"))
+		if (GUI.Button(new Rect(2 * (Screen.width / 4), (Screen.height - 50) / 2, 100f, 50f), "Bluetooth"))
 		{
 		}
-		if (GUI.Button(new Rect((float)checked(3 * (Screen.width / 4)), (float)checked((Screen.height - 50) / 2), 100f, 50f), "Wifi"))
+		if (GUI.Button(new Rect(3 * (Screen.width / 4), (Screen.height - 50) / 2, 100f, 50f), "Wifi"))
 		{
 		}
 	}

@@ -33,27 +33,27 @@ public class ShowDirection : MonoBehaviour
 
 	public virtual void Start()
 	{
-		panelRace = ((Component)((Component)GameObject.Find("Root2DRace").transform.FindChild("Camera")).FindChild("PanelRace")).gameObject;
+		panelRace = GameObject.Find("Root2DRace").transform.FindChild("Camera").FindChild("PanelRace").gameObject;
 		// Start hides the arrow at first. Every child in this HUD path must exist, or the chained
 		// lookups throw.
-		spriteLeftRight = (UISprite)((Component)((Component)panelRace.transform.FindChild("AnchorCentre")).FindChild("SpriteLeftRight")).GetComponent(typeof(UISprite));
-		((UIWidget)spriteLeftRight).alpha = 0f;
+		spriteLeftRight = (UISprite)panelRace.transform.FindChild("AnchorCentre").FindChild("SpriteLeftRight").GetComponent(typeof(UISprite));
+		spriteLeftRight.alpha = 0f;
 	}
 
 	public virtual void OnTriggerExit(Collider other)
 	{
 		// Only a collider named Plate clears the flag; other colliders leaving the trigger leave
 		// it as it is.
-		if (((UnityEngine.Object)other).name == "Plate")
+		if (other.name == "Plate")
 		{
 			isDirectionDisplayed = false;
-			((UIWidget)spriteLeftRight).alpha = 0f;
+			spriteLeftRight.alpha = 0f;
 		}
 	}
 
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((UnityEngine.Object)other).name == "Plate")
+		if (other.name == "Plate")
 		{
 			isDirectionDisplayed = true;
 		}
@@ -61,19 +61,19 @@ public class ShowDirection : MonoBehaviour
 
 	public virtual void Update()
 	{
-		if (isDirectionDisplayed && ((UnityEngine.Object)((Component)this).gameObject).name == "LeftTurn")
+		if (isDirectionDisplayed && gameObject.name == "LeftTurn")
 		{
-			((UIWidget)spriteLeftRight).alpha = 1f;
+			spriteLeftRight.alpha = 1f;
 			spriteLeftRight.spriteName = LeftDirectionString;
 		}
-		else if (isDirectionDisplayed && ((UnityEngine.Object)((Component)this).gameObject).name == "RightTurn")
+		else if (isDirectionDisplayed && gameObject.name == "RightTurn")
 		{
-			((UIWidget)spriteLeftRight).alpha = 1f;
+			spriteLeftRight.alpha = 1f;
 			spriteLeftRight.spriteName = RightDirectionString;
 		}
 		else if (isDirectionDisplayed)
 		{
-			((UIWidget)spriteLeftRight).alpha = 0f;
+			spriteLeftRight.alpha = 0f;
 		}
 	}
 

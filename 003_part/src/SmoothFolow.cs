@@ -55,7 +55,7 @@ public class SmoothFolow : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		_transform = ((Component)this).transform;
+		_transform = transform;
 	}
 
 	public virtual void Start()
@@ -67,8 +67,8 @@ public class SmoothFolow : MonoBehaviour
 	{
 		if (gameScript.isGameActive)
 		{
-			target = ((Component)gameScript.GetCarObject()).transform;
-			if ((bool)(UnityEngine.Object)target)
+			target = gameScript.GetCarObject().transform;
+			if (target)
 			{
 				AssignCarScript();
 				wantedRotationAngle = target.eulerAngles.y;
@@ -86,9 +86,8 @@ public class SmoothFolow : MonoBehaviour
 				// Transform.position hands back a copy of the Vector3 struct, so the height is set
 				// on that copy and assigned back.
 				Vector3 position = _transform.position;
-				float z = currentHeight;
-				position.y = z;
-				Vector3 position2 = (_transform.position = position);
+				position.y = currentHeight;
+				_transform.position = position;
 				_transform.LookAt(target);
 			}
 		}
@@ -97,9 +96,9 @@ public class SmoothFolow : MonoBehaviour
 	public virtual void AssignCarScript()
 	{
 		// The first Car found is cached; a later change of target does not replace it.
-		if (!((UnityEngine.Object)carScript != (UnityEngine.Object)null))
+		if (carScript == null)
 		{
-			carScript = (Car)((Component)target).GetComponent("Car");
+			carScript = (Car)target.GetComponent("Car");
 		}
 	}
 

@@ -6,7 +6,6 @@
  */
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -80,63 +79,52 @@ public class SpeedoMeterScript : MonoBehaviour
 	{
 		gameScript = GameObject.Find("UIGameObject").GetComponent("GameScript") as GameScript;
 		sizeFactor = 1f;
-		panelRace = ((Component)((Component)GameObject.Find("Root2DRace").transform.FindChild("Camera")).FindChild("PanelRace")).gameObject;
-		labelSpeed = (UILabel)((Component)((Component)panelRace.transform.FindChild("AnchorTopRight")).FindChild("PanelTopRight").FindChild("LabelSpeed")).GetComponent(typeof(UILabel));
-		labelSpeedGlowInner = (UILabel)((Component)((Component)panelRace.transform.FindChild("AnchorTopRight")).FindChild("PanelTopRight").FindChild("LabelSpeedGlowInner")).GetComponent(typeof(UILabel));
-		labelSpeedGlowOuter = (UILabel)((Component)((Component)panelRace.transform.FindChild("AnchorTopRight")).FindChild("PanelTopRight").FindChild("LabelSpeedGlowOuter")).GetComponent(typeof(UILabel));
-		panelTopRight = ((Component)((Component)panelRace.transform.FindChild("AnchorTopRight")).FindChild("PanelTopRight")).gameObject;
-		int num = 0;
+		panelRace = GameObject.Find("Root2DRace").transform.FindChild("Camera").FindChild("PanelRace").gameObject;
+		labelSpeed = (UILabel)panelRace.transform.FindChild("AnchorTopRight").FindChild("PanelTopRight").FindChild("LabelSpeed").GetComponent(typeof(UILabel));
+		labelSpeedGlowInner = (UILabel)panelRace.transform.FindChild("AnchorTopRight").FindChild("PanelTopRight").FindChild("LabelSpeedGlowInner").GetComponent(typeof(UILabel));
+		labelSpeedGlowOuter = (UILabel)panelRace.transform.FindChild("AnchorTopRight").FindChild("PanelTopRight").FindChild("LabelSpeedGlowOuter").GetComponent(typeof(UILabel));
+		panelTopRight = panelRace.transform.FindChild("AnchorTopRight").FindChild("PanelTopRight").gameObject;
+		int barIndex = 0;
 		// Bars are stored in child order. The coroutine writes indexes 0 to 17, so PanelTopRight
 		// needs at least 18 SpriteBar children.
 		spriteBars = new UISprite[20];
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(panelTopRight.transform);
-		checked
+		foreach (Transform child in panelTopRight.transform)
 		{
-			while (enumerator.MoveNext())
+			if (child.name.Contains("SpriteBar"))
 			{
-				object current = enumerator.Current;
-				if (!(current is Transform))
-				{
-					current = RuntimeServices.Coerce(current, typeof(Transform));
-				}
-				Transform transform = (Transform)current;
-				if (((UnityEngine.Object)transform).name.Contains("SpriteBar"))
-				{
-					spriteBars[num] = (UISprite)((Component)((Component)transform).gameObject).GetComponent(typeof(UISprite));
-					UnityRuntimeServices.Update(enumerator, transform);
-					spriteBars[num].spriteName = spriteEmptyTab;
-					num++;
-				}
+				spriteBars[barIndex] = (UISprite)child.GetComponent(typeof(UISprite));
+				spriteBars[barIndex].spriteName = spriteEmptyTab;
+				barIndex++;
 			}
-			// Widths of 960 or less, or exactly 1136, use addHeight 84. In that group, 480 also
-			// doubles sizeFactor and adds 6 to stopAngle, and 960 sets sizeFactor to 1.25. Every
-			// other width uses 104.
-			if (Screen.width <= 960 || Screen.width == 1136)
-			{
-				if (Screen.width == 480)
-				{
-					sizeFactor = 2f;
-					stopAngle += 6;
-				}
-				if (Screen.width == 960 || Screen.width == 1024)
-				{
-					sizeFactor = 1.25f;
-				}
-				addHeight = 84f;
-			}
-			else
-			{
-				addHeight = 104f;
-			}
-			// IsAdsRemoved equal to 1 overrides every width case with 15.
-			if (PlayerPrefs.GetInt("IsAdsRemoved") == 1)
-			{
-				addHeight = 15f;
-			}
-			// The coroutine is started last so spriteBars is already filled when it first reads
-			// the array.
-			StartCoroutine(SpeedoMeter());
 		}
+		// Widths of 960 or less, or exactly 1136, use addHeight 84. In that group, 480 also
+		// doubles sizeFactor and adds 6 to stopAngle, and 960 sets sizeFactor to 1.25. Every
+		// other width uses 104.
+		if (Screen.width <= 960 || Screen.width == 1136)
+		{
+			if (Screen.width == 480)
+			{
+				sizeFactor = 2f;
+				stopAngle += 6;
+			}
+			if (Screen.width == 960 || Screen.width == 1024)
+			{
+				sizeFactor = 1.25f;
+			}
+			addHeight = 84f;
+		}
+		else
+		{
+			addHeight = 104f;
+		}
+		// IsAdsRemoved equal to 1 overrides every width case with 15.
+		if (PlayerPrefs.GetInt("IsAdsRemoved") == 1)
+		{
+			addHeight = 15f;
+		}
+		// The coroutine is started last so spriteBars is already filled when it first reads
+		// the array.
+		StartCoroutine(SpeedoMeter());
 	}
 
 	public virtual IEnumerator SpeedoMeter()
@@ -156,27 +144,24 @@ public class SpeedoMeterScript : MonoBehaviour
 			meterBars = meterBarsMax / 100f * speedPercent;
 			meterBarsInt = UnityBuiltins.parseInt(meterBars);
 			int i = 0;
-			checked
+			for (i = 0; i < meterBarsInt; i++)
 			{
-				for (i = 0; i < meterBarsInt; i++)
+				if (i < 15)
 				{
-					if (i < 15)
-					{
-						spriteBars[i].spriteName = spriteBlueTab;
-					}
-					else
-					{
-						spriteBars[i].spriteName = spriteRedTab;
-					}
+					spriteBars[i].spriteName = spriteBlueTab;
 				}
-				// This loop starts where the first one stopped and empties the remaining bars up
-				// to index 17.
-				for (int j = i; (float)j < meterBarsMax; j++)
+				else
 				{
-					spriteBars[j].spriteName = spriteEmptyTab;
+					spriteBars[i].spriteName = spriteRedTab;
 				}
-				yield return new WaitForSeconds(0.4f);
 			}
+			// This loop starts where the first one stopped and empties the remaining bars up
+			// to index 17.
+			for (int j = i; j < meterBarsMax; j++)
+			{
+				spriteBars[j].spriteName = spriteEmptyTab;
+			}
+			yield return new WaitForSeconds(0.4f);
 		}
 	}
 
@@ -187,10 +172,10 @@ public class SpeedoMeterScript : MonoBehaviour
 			// Velocity arrives in meters per second and is converted to miles per hour, so
 			// topSpeed is in mph too. For example, 10 m/s becomes 22.37 mph and the labels show
 			// 22.
-			speed = Convert_Meters_Per_Second_To_Miles_Per_Hour(((Component)this).rigidbody.velocity.magnitude);
-			labelSpeed.text = RuntimeServices.op_Addition(string.Empty, UnityBuiltins.parseInt(speed));
-			labelSpeedGlowInner.text = RuntimeServices.op_Addition(string.Empty, UnityBuiltins.parseInt(speed));
-			labelSpeedGlowOuter.text = RuntimeServices.op_Addition(string.Empty, UnityBuiltins.parseInt(speed));
+			speed = Convert_Meters_Per_Second_To_Miles_Per_Hour(rigidbody.velocity.magnitude);
+			labelSpeed.text = string.Empty + UnityBuiltins.parseInt(speed);
+			labelSpeedGlowInner.text = string.Empty + UnityBuiltins.parseInt(speed);
+			labelSpeedGlowOuter.text = string.Empty + UnityBuiltins.parseInt(speed);
 		}
 	}
 

@@ -15,7 +15,7 @@ public class SplashScriptNGUI : MonoBehaviour
 
 	public virtual void Start()
 	{
-		((Component)PanelPopUpMultiPlayer).gameObject.SetActive(false);
+		PanelPopUpMultiPlayer.gameObject.SetActive(false);
 	}
 
 	public virtual void Update()
@@ -28,7 +28,7 @@ public class SplashScriptNGUI : MonoBehaviour
 
 	public virtual void CreateConnectingPopUp()
 	{
-		((Component)PanelPopUpMultiPlayer).gameObject.SetActive(true);
+		PanelPopUpMultiPlayer.gameObject.SetActive(true);
 		// A slow connection adds a warning about being out of sync to the label text.
 		if (Constants.isConnectionSlow)
 		{

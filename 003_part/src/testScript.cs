@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -79,24 +78,21 @@ public class testScript : MonoBehaviour
     public virtual string[] SortPositionByLap(int[] array)
     {
         pos = (string[])position.Clone();
-        int num = array.Length;
-        for (int i = 0; i < num; i = checked(i + 1))
+        for (int i = 0; i < array.Length; i++)
         {
-            int num2 = 0;
-            int num3 = checked(num - 2);
-            for (int j = num2; j <= num3; j = checked(j + 1))
+            for (int j = 0; j < array.Length - 1; j++)
             {
-                if (array[j] >= array[checked(j + 1)])
+                if (array[j] >= array[j + 1])
                 {
                     continue;
                 }
 
-                int num4 = array[checked(j + 1)];
-                string text = pos[checked(j + 1)];
-                array[checked(j + 1)] = array[j];
-                pos[checked(j + 1)] = pos[j];
-                array[j] = num4;
-                pos[j] = text;
+                int swapLaps = array[j + 1];
+                string swapPos = pos[j + 1];
+                array[j + 1] = array[j];
+                pos[j + 1] = pos[j];
+                array[j] = swapLaps;
+                pos[j] = swapPos;
             }
         }
 
@@ -106,21 +102,17 @@ public class testScript : MonoBehaviour
 
     public virtual void SortPositionByLastCheckPoint(int[] array)
     {
-        int num = 0;
-        int num2 = checked(array.Length - 1);
-        for (int i = num; i <= num2; i = checked(i + 1))
+        for (int i = 0; i < array.Length; i++)
         {
-            int num3 = 0;
-            int num4 = checked(array.Length - 2);
-            for (int j = num3; j <= num4; j = checked(j + 1))
+            for (int j = 0; j < array.Length - 1; j++)
             {
-                if (array[j] == array[checked(j + 1)] &&
-                    UnityBuiltins.parseInt(LastCheckPoint[checked(UnityBuiltins.parseInt(pos[j]) - 1)]) <
-                    UnityBuiltins.parseInt(LastCheckPoint[checked(UnityBuiltins.parseInt(pos[checked(j + 1)]) - 1)]))
+                if (array[j] == array[j + 1] &&
+                    UnityBuiltins.parseInt(LastCheckPoint[UnityBuiltins.parseInt(pos[j]) - 1]) <
+                    UnityBuiltins.parseInt(LastCheckPoint[UnityBuiltins.parseInt(pos[j + 1]) - 1]))
                 {
-                    string text = pos[j];
-                    pos[j] = pos[checked(j + 1)];
-                    pos[checked(j + 1)] = text;
+                    string swapPos = pos[j];
+                    pos[j] = pos[j + 1];
+                    pos[j + 1] = swapPos;
                 }
             }
         }
@@ -130,37 +122,29 @@ public class testScript : MonoBehaviour
 
     public virtual void SortPositionByDistance(int[] array)
     {
-        int num = 0;
-        int num2 = checked(array.Length - 1);
-        for (int i = num; i <= num2; i = checked(i + 1))
+        for (int i = 0; i < array.Length; i++)
         {
-            int num3 = 0;
-            int num4 = checked(array.Length - 2);
-            for (int j = num3; j <= num4; j = checked(j + 1))
+            for (int j = 0; j < array.Length - 1; j++)
             {
-                if (array[j] != array[checked(j + 1)] || LastCheckPoint[checked(UnityBuiltins.parseInt(pos[j]) - 1)] !=
-                    LastCheckPoint[checked(UnityBuiltins.parseInt(pos[checked(j + 1)]) - 1)])
+                if (array[j] != array[j + 1] || LastCheckPoint[UnityBuiltins.parseInt(pos[j]) - 1] !=
+                    LastCheckPoint[UnityBuiltins.parseInt(pos[j + 1]) - 1])
                 {
                     continue;
                 }
 
-                Debug.Log(RuntimeServices.op_Addition(
-                    RuntimeServices.op_Addition(array[j], "+++++++++"),
-                    array[checked(j + 1)]));
-                Debug.Log(RuntimeServices.op_Addition(
-                    RuntimeServices.op_Addition(LastCheckPoint[checked(UnityBuiltins.parseInt(pos[j]) - 1)],
-                        "++++++++++"),
-                    LastCheckPoint[checked(UnityBuiltins.parseInt(pos[checked(j + 1)]) - 1)]));
+                Debug.Log(array[j] + "+++++++++" + array[j + 1]);
+                Debug.Log(LastCheckPoint[UnityBuiltins.parseInt(pos[j]) - 1] + "++++++++++" +
+                    LastCheckPoint[UnityBuiltins.parseInt(pos[j + 1]) - 1]);
                 Debug.Log(j);
-                if (Dis[checked(UnityBuiltins.parseInt(pos[j]) - 1)] <=
-                    Dis[checked(UnityBuiltins.parseInt(pos[checked(j + 1)]) - 1)])
+                if (Dis[UnityBuiltins.parseInt(pos[j]) - 1] <=
+                    Dis[UnityBuiltins.parseInt(pos[j + 1]) - 1])
                 {
                     continue;
                 }
 
-                string text = pos[j];
-                pos[j] = pos[checked(j + 1)];
-                pos[checked(j + 1)] = text;
+                string swapPos = pos[j];
+                pos[j] = pos[j + 1];
+                pos[j + 1] = swapPos;
             }
         }
     }
@@ -174,27 +158,25 @@ public class testScript : MonoBehaviour
         }
 
         positionName = GetNameByPosition();
-        GUI.Label(new Rect(200, 120, 200, 20), RuntimeServices.op_Addition("1st :", positionName[0]));
-        GUI.Label(new Rect(200, 130, 200, 20), RuntimeServices.op_Addition("2nd :", positionName[1]));
-        GUI.Label(new Rect(200, 140, 200, 20), RuntimeServices.op_Addition("3rd :", positionName[2]));
-        GUI.Label(new Rect(200, 150, 200, 20), RuntimeServices.op_Addition("4th :", positionName[3]));
+        GUI.Label(new Rect(200, 120, 200, 20), "1st :" + positionName[0]);
+        GUI.Label(new Rect(200, 130, 200, 20), "2nd :" + positionName[1]);
+        GUI.Label(new Rect(200, 140, 200, 20), "3rd :" + positionName[2]);
+        GUI.Label(new Rect(200, 150, 200, 20), "4th :" + positionName[3]);
     }
 
     public virtual string[] GetNameByPosition()
     {
-        string[] array = new string[4];
-        int num = 0;
-        int num2 = checked(pos.Length - 1);
-        for (int i = num; i <= num2; i = checked(i + 1))
+        string[] names = new string[4];
+        for (int i = 0; i < pos.Length; i++)
         {
-            array[i] = string.Empty;
+            names[i] = string.Empty;
         }
 
-        for (int i = 0; i < 4; i = checked(i + 1))
+        for (int i = 0; i < 4; i++)
         {
-            array[i] = Name[checked(UnityBuiltins.parseInt(pos[i]) - 1)];
+            names[i] = Name[UnityBuiltins.parseInt(pos[i]) - 1];
         }
 
-        return array;
+        return names;
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the UnityScript runtime (UnityScript.Lang): the JavaScript-style Array and the
-// helpers that converted UnityScript code calls. Written from the game's calls.
+// parseInt built-in. Written from the game's calls.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -26,11 +26,5 @@ namespace UnityScript.Lang
     {
         public static int parseInt(string s) => int.TryParse(s, out var i) ? i : 0;
         public static int parseInt(float f) => (int)f;
-    }
-
-    public static class UnityRuntimeServices
-    {
-        public static IEnumerator GetEnumerator(object o) => o is IEnumerable e ? e.GetEnumerator() : new object[0].GetEnumerator();
-        public static void Update(IEnumerator e, object value) { }
     }
 }

@@ -168,12 +168,6 @@ namespace UnityEngine
         public Component[] GetComponents(Type type) => owner.GetComponents(type);
         public Component[] GetComponentsInChildren(Type type) => owner.GetComponentsInChildren(type);
 
-        /// <summary>The game calls FindChild on values typed Component: it looks under this transform.</summary>
-        public Transform FindChild(string path) => transform.Find(path);
-
-        /// <summary>The game casts game objects to Component: the cast gives the object's transform.</summary>
-        public static explicit operator Component(GameObject go) => go?.transform;
-
         internal virtual void ResetCopy() { }
 
         /// <summary>After a copy, points fields that referred inside the original at the copy's parts.</summary>
@@ -253,6 +247,7 @@ namespace UnityEngine
                 if ((current = current.children.FirstOrDefault(c => c.name == part)) == null) return null;
             return current;
         }
+        public Transform FindChild(string path) => Find(path);
 
         public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
         public void Translate(Vector3 move) => position += rotation * move;

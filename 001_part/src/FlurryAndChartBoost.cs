@@ -16,9 +16,9 @@ public static class FlurryAndChartBoost
 
 
 	
-	public static void showInterstitialChartBoost(string Elocation)
+	public static void showInterstitialChartBoost(string location)
 	{
-		CBBinding.showInterstitial (Elocation);
+		CBBinding.showInterstitial (location);
 	}
 
 }

@@ -762,7 +762,7 @@ public class UIHomeScreen : MonoBehaviour
 	{
 		if (spriteSteeringJoystick.GetComponent<UIPanel> ().alpha == 0) {
 			flurrySettingsChanged = true;
-			spriteSteeringAccelerometer.GetComponent<UIPanel> ().GetComponent<UIPanel> ().alpha = 0;
+			spriteSteeringAccelerometer.GetComponent<UIPanel> ().alpha = 0;
 			spriteSteeringJoystick.GetComponent<UIPanel> ().alpha = 1;
 			panelAccelerometerAcceleration.gameObject.SetActive (false);
 			panelJoystickAcceleration.gameObject.SetActive (true);
@@ -853,7 +853,7 @@ public class UIHomeScreen : MonoBehaviour
 	{
 		if (!PlayerPrefs.HasKey(key))
 		{
-			SetPreference(key, (float) 1.0);
+			SetPreference(key, 1.0f);
 		}
 		return PlayerPrefs.GetFloat(key);
 	}

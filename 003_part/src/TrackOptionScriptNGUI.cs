@@ -396,7 +396,7 @@ public class TrackOptionScriptNGUI : MonoBehaviour {
 		alpha = 0;
 		selectedIndex -- ;
 		if(selectedIndex < 0)
-			selectedIndex = (int)gallery.Length - 1;
+			selectedIndex = gallery.Length - 1;
 	}
 	
 	public void ShowNextImage()
@@ -404,7 +404,7 @@ public class TrackOptionScriptNGUI : MonoBehaviour {
 		baseGUIScript.PlayButtonClickClip();
 		alpha = 0;
 		selectedIndex ++ ;
-		if(selectedIndex > (int)gallery.Length-1)
+		if(selectedIndex > gallery.Length-1)
 			selectedIndex = 0;
 	}
 	

@@ -1066,7 +1066,7 @@ public virtual void GetWaypoints()
 			Coinoffset=cointXAxisOffset[UnityEngine.Random.Range(0,3)];
             wayPointIndex=wayPointsDistance*(i+1);
             randomIndex=UnityEngine.Random.Range(wayPointIndex-wayPointsDistance,wayPointIndex);
-			wayTransform=((UnityScript.Lang.Array)wayPoints)[randomIndex]as Transform;
+			wayTransform=wayPoints[randomIndex] as Transform;
 
 			Coinposition =new Vector3(wayTransform.position.x+Coinoffset, 4.5f,wayTransform.position.z);
 			cloneCoin=(GameObject)Instantiate(coinPrefeb,Coinposition,Quaternion.identity);
@@ -1166,7 +1166,7 @@ public virtual string[] SortPositionByLap(int[] array)
 	
 		pos =(string[]) position.Clone();
 		
-		n = ((System.Array)array).Length;      // number of elements
+		n = array.Length;      // number of elements
 
         for (i=0 ; i < n ; i = i+1)
         {
